@@ -1,0 +1,8 @@
+using System;
+
+namespace ConfigImport.Attributes {
+    public class ConfigAttributeIsCommentCsv : Attribute {
+        public ConfigAttributeIsCommentCsv() {
+        }
+    }
+}

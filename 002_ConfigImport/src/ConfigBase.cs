@@ -1,0 +1,23 @@
+using ConfigImport.Attributes;
+
+namespace ConfigImport {
+    public class ConfigBase : IConfigBase {
+        public ConfigBase() {
+            State = ConfigState.Enabled;
+            Comment = "";
+        }
+        #region IConfigBase
+        /// <summary>
+        /// Config entry state can be enabled, commented or disabled.
+        /// The difference between command and disabled, is the interpretation of a user.
+        /// A comment is a line for documenting and a disabled config line could be re-active in a second.
+        /// Normaly only the enabled ones are used.
+        /// </summary>
+        public ConfigState State { get; set; }
+        /// <summary>
+        /// an optional comment. Could be used to provide documentation options on the current config line.
+        /// </summary>
+        public string Comment { get; set; }
+        #endregion IConfigBase
+    }
+}

@@ -1,0 +1,8 @@
+namespace ZENMETIX.Toolbox.BMS
+{
+    public enum TransactionResultCode
+    {
+        Ok = 0,
+        Error = 1
+    }
+}

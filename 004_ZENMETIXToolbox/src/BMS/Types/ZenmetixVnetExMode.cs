@@ -1,0 +1,8 @@
+namespace ZENMETIX.Toolbox.BMS.Types
+{
+    public enum ZenmetixVnetExMode
+    {
+        EX,
+        EX2
+    }
+}

@@ -1,0 +1,11 @@
+namespace ZENMETIX.Toolbox.BinCalculation
+{
+    public enum GraphRange
+    {
+        Day,
+        Week,
+        Month,
+        Year,
+        Custom
+    }
+}

@@ -1,0 +1,10 @@
+namespace ZENMETIX.Toolbox.BinCalculation
+{
+    public enum MeterPeriodType
+    {
+        Hour,
+        Day,
+        Month,
+        Year
+    }
+}

@@ -1,0 +1,7 @@
+namespace ZENMETIX.Toolbox.Communication.Pipes
+{
+    public class PipeNames
+    {
+        public const string BmsPlatform = "QualaToBMSPlatformPipe";
+    }
+}

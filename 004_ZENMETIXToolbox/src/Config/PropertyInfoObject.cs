@@ -1,0 +1,75 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using ConfigImport.Attributes;
+using ZENMETIX.Toolbox.Base.Delegates;
+using ZENMETIX.Toolbox.Data.Conversion;
+
+namespace ZENMETIX.Toolbox.Config {
+    public class PropertyInfoObject {
+        public PropertyInfo PropertyInfo {
+            get;
+            set;
+        }
+        public ConfigValueTransformAttribute.TransformDelegate ReadTransformator {
+            get;
+            set;
+        }
+        public ConfigValueTransformAttribute.TransformDelegate WriteTransformator {
+            get;
+            set;
+        }
+        public SortedList<ConfigConditionAttribute.ConfigMethod, List<ConfigConditionAttribute>> Conditions {
+            get;
+            protected set;
+        }
+
+        public PropertyInfoObject() {
+            PropertyInfo = null;
+            ReadTransformator = (invalue) => invalue;
+            WriteTransformator = (invalue) => invalue;
+            Conditions = new SortedList<ConfigConditionAttribute.ConfigMethod, List<ConfigConditionAttribute>>();
+        }
+
+        public void AddCondition(ConfigConditionAttribute condition) {
+            if (!Conditions.ContainsKey(condition.Method)) {
+                Conditions[condition.Method] = new List<ConfigConditionAttribute>();
+            }
+            Conditions[condition.Method].Add(condition);
+        }
+
+        public bool ValidateValue(ConfigConditionAttribute.ConfigMethod method, object value) {
+            return !Conditions.ContainsKey(method) || Conditions[method].All((configConditionAttribute) => configConditionAttribute.Evaluate(value));
+        }
+
+        public void SetObjectValue(object tgtObject, object value) {
+            if (ValidateValue(ConfigConditionAttribute.ConfigMethod.READ, value)) {
+                PropertyInfo.SetValue(tgtObject, Converter.ConvertTo(ReadTransformator(value), PropertyInfo.PropertyType), null);
+            }
+        }
+
+        public void GetObjectValueAfterCondition(object srcObject, ConsumerDelegate<object> consumer) {
+            if (consumer == null) {
+                return;
+            }
+            var value = PropertyInfo.GetValue(srcObject, null);
+            if (ValidateValue(ConfigConditionAttribute.ConfigMethod.WRITE, value)) {
+                consumer(WriteTransformator(value));
+            }
+        }
+
+        public void ParseAttributes() {
+            var configValueTransform = PropertyInfo.GetCustomAttributes(typeof(ConfigValueTransformAttribute), true) as ConfigValueTransformAttribute[];
+            if (configValueTransform != null && configValueTransform.Length > 0) {
+                ReadTransformator = configValueTransform[0].ReadTransform;
+                WriteTransformator = configValueTransform[0].WriteTransform;
+            }
+            var configCondition = PropertyInfo.GetCustomAttributes(typeof(ConfigConditionAttribute), true) as ConfigConditionAttribute[];
+            if (configCondition != null) {
+                foreach (var cond in configCondition) {
+                    AddCondition(cond);
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace ZENMETIX.Toolbox.Data.Clones
+{
+    public interface ICloneable<out T>
+    {
+        T Clone();
+    }
+}

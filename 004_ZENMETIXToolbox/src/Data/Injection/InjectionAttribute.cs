@@ -1,0 +1,11 @@
+namespace ZENMETIX.Toolbox.Data.Injection
+{
+    using System;
+
+    public class InjectionAttribute : Attribute
+    {
+        public InjectionAttribute()
+        {
+        }
+    }
+}

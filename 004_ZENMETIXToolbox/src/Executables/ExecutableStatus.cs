@@ -1,0 +1,9 @@
+namespace ZENMETIX.Toolbox.Executables
+{
+    public enum ExecutableStatus
+    {
+        Running,
+        Stopped,
+        Indeterminate
+    }
+}

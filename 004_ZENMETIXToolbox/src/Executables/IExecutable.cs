@@ -1,0 +1,8 @@
+namespace ZENMETIX.Toolbox.Executables
+{
+    public interface IExecutable
+    {
+        string ProcessName { get; }
+        string ServiceName { get; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace ZENMETIX.Toolbox.IO.Logging
+{
+    public interface ILogManager : ILogger
+    {
+        void Flush();
+        void Clear();
+    }
+}

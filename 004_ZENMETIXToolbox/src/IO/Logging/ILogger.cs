@@ -1,0 +1,7 @@
+namespace ZENMETIX.Toolbox.IO.Logging
+{
+    public interface ILogger
+    {
+        void WriteLog(LogEntryBag logBag);
+    }
+}

@@ -1,0 +1,8 @@
+namespace ZENMETIX.Toolbox.Protocol
+{
+    public interface IInitialization<out T>
+        where T : class
+    {
+        T Initialize();
+    }
+}

@@ -1,0 +1,7 @@
+namespace ZENMETIX.Toolbox.Server.Data
+{
+    public class RequestKeywords
+    {
+        public const string ServerState = "server_state";
+    }
+}

@@ -1,0 +1,8 @@
+namespace ZENMETIX.Toolbox.Web.Content
+{
+    public enum CompressionType
+    {
+        None,
+        GZip
+    }
+}
