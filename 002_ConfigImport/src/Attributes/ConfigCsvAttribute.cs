@@ -2,8 +2,8 @@ using System;
 
 namespace ConfigImport.Attributes {
     public class ConfigCsvAttribute : Attribute {
-        public ConfigCsvAttribute(UInt16 index, UInt16 count = 0) {
-            this.Index = index;
+        public ConfigCsvAttribute(UInt16 fieldIndex, UInt16 parseMask = 0) {
+            this.Index = fieldIndex;
         }
         public UInt16 Index { get; protected set; }
     }

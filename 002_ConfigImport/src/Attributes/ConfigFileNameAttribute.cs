@@ -6,8 +6,8 @@ namespace ConfigImport.Attributes {
         /// Is filled on init with the owner type file name attribute.
         /// </summary>
         public string FileName { get; }
-        public ConfigFileNameAttribute(string fileName) {
-            FileName = fileName;
+        public ConfigFileNameAttribute(string key) {
+            FileName = key;
         }
         /// <summary>
         /// Helper function to get the custum type attribute value if exists

@@ -24,7 +24,7 @@ namespace ZENMETIX.Toolbox.Config
         /// <param name="fileName">The file name.</param>
         /// <param name="oldBackupFileName">Name of the old backup file.</param>
         /// <param name="seperator">The seperator.</param>
-        public ConfigReaderWriter(string fileName, string oldBackupFileName, string seperator = ":")
+        public ConfigReaderWriter(string fileName, string oldBackupFileName = null, string seperator = ":")
         {
             mConfigElementSeperator_ = seperator;
             mConfigFileNameOldBackup_ = oldBackupFileName;

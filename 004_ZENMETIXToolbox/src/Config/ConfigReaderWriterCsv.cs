@@ -12,7 +12,6 @@ using ZENMETIX.Toolbox.Base;
 using ZENMETIX.Toolbox.Base.Delegates;
 using ZENMETIX.Toolbox.Data.Conversion;
 using ZENMETIX.Toolbox.Data.Extensions;
-using ZENMETIX.Toolbox.Data.Helpers;
 using ZENMETIX.Toolbox.IO;
 using ZENMETIX.Toolbox.IO.Extensions;
 
@@ -22,7 +21,7 @@ namespace ZENMETIX.Toolbox.Config
     {
     
 
-    public ConfigReaderWriterCsv(string fileName, string oldBackupFileName, string seperator = ";") : base(fileName, oldBackupFileName, seperator)
+    public ConfigReaderWriterCsv(string fileName, string oldBackupFileName = null, string seperator = ";") : base(fileName, oldBackupFileName, seperator)
         {
             Encoding = Encoding.Default;
         }

@@ -22,7 +22,7 @@ namespace ZENMETIX.Toolbox.Config {
 
             foreach (var importConfigObject in existing) {
                 var temp = importConfigObject as ConfigBase;
-                if (temp != null && temp.State == ConfigState.Config) {
+                if (temp != null && temp.State == ConfigState.Comment) {
                     if (!existingCommentDic.ContainsKey(temp.Comment)) {
                         existingCommentDic.Add(temp.Comment, importConfigObject);
                     }
@@ -37,7 +37,7 @@ namespace ZENMETIX.Toolbox.Config {
             var importedRecords = new List<T>();
             foreach (var importConfigObject in importConfig) {
                 var temp = importConfigObject as ConfigBase;
-                if (temp != null && temp.State == ConfigState.Config) {
+                if (temp != null && temp.State == ConfigState.Comment) {
                     if (!existingCommentDic.ContainsKey(temp.Comment)) {
                         importedRecords.Add(importConfigObject);
                     }
@@ -62,9 +62,9 @@ namespace ZENMETIX.Toolbox.Config {
                 bool imported = false;
                 foreach (T compItem in existing) {
                     var tmpC = compItem as ConfigBase;
-                    if (tmpC != null && tmpC.State == ConfigState.Config) {
+                    if (tmpC != null && tmpC.State == ConfigState.Comment) {
                         var tmpI = item as ConfigBase;
-                        if (tmpI == null || tmpI.State != ConfigState.Config || !tmpI.Comment.Equals(tmpC.Comment)) {
+                        if (tmpI == null || tmpI.State != ConfigState.Comment || !tmpI.Comment.Equals(tmpC.Comment)) {
                             continue;
                         }
                         imported = true;

@@ -53,7 +53,7 @@ namespace ZENMETIX.Toolbox.Config {
         }
 
         public void SetObjectValue(object tgtObject, object value) {
-            if (ValidateValue(ConfigConditionAttribute.ConfigMethod.READ, value)) {
+            if (ValidateValue(ConfigConditionAttribute.ConfigMethod.Read, value)) {
                 FieldInfo.SetValue(tgtObject, Converter.ConvertTo(ReadTransformator(value), FieldInfo.FieldType));
             }
         }
@@ -63,7 +63,7 @@ namespace ZENMETIX.Toolbox.Config {
                 return;
             }
             var value = FieldInfo.GetValue(srcObject);
-            if (ValidateValue(ConfigConditionAttribute.ConfigMethod.WRITE, value)) {
+            if (ValidateValue(ConfigConditionAttribute.ConfigMethod.Write, value)) {
                 consumer(WriteTransformator(value));
             }
         }

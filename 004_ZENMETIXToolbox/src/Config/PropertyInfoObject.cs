@@ -43,7 +43,7 @@ namespace ZENMETIX.Toolbox.Config {
         }
 
         public void SetObjectValue(object tgtObject, object value) {
-            if (ValidateValue(ConfigConditionAttribute.ConfigMethod.READ, value)) {
+            if (ValidateValue(ConfigConditionAttribute.ConfigMethod.Read, value)) {
                 PropertyInfo.SetValue(tgtObject, Converter.ConvertTo(ReadTransformator(value), PropertyInfo.PropertyType), null);
             }
         }
@@ -53,7 +53,7 @@ namespace ZENMETIX.Toolbox.Config {
                 return;
             }
             var value = PropertyInfo.GetValue(srcObject, null);
-            if (ValidateValue(ConfigConditionAttribute.ConfigMethod.WRITE, value)) {
+            if (ValidateValue(ConfigConditionAttribute.ConfigMethod.Write, value)) {
                 consumer(WriteTransformator(value));
             }
         }

@@ -8,7 +8,6 @@ using log4net;
 using ZENMETIX.Toolbox.BMS.Config;
 using ZENMETIX.Toolbox.Config;
 using ZENMETIX.Toolbox.Data.Conversion;
-using ZENMETIX.Toolbox.Data.Exceptions;
 using ZENMETIX.Toolbox.Data.Extensions;
 
 namespace ZENMETIX.Toolbox.BMS.Data

@@ -13,10 +13,8 @@ namespace ZENMETIX.Toolbox.Data.Extensions
    {
       #region Delegatetype Defintion
 
-      [ExcludeFromCodeCoverage]
       public delegate T DefaultGeneratorDelegate<out T>();
 
-      [ExcludeFromCodeCoverage]
       public delegate bool ObjectEqualDelegates<in T>(T src, T tgt);
       #endregion
 

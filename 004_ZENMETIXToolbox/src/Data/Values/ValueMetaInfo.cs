@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using ZENMETIX.Toolbox.Base;
 using ZENMETIX.Toolbox.Data.Conversion;
 using ZENMETIX.Toolbox.Data.Extensions;
-using ZENMETIX.Toolbox.Data.Formatting;
 
 namespace ZENMETIX.Toolbox.Data.Values
 {

@@ -35,7 +35,7 @@ namespace ZENMETIX.Toolbox.Net.Extensions {
 
         }
 
-        public static bool IsIpAddress(string value) {
+        public static bool IsIpAddress(this string value) {
             IPAddress tmp;
             return IPAddress.TryParse(value, out tmp);
         }

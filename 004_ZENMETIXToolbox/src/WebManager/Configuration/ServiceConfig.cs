@@ -42,11 +42,11 @@ namespace ZENMETIX.Toolbox.WebManager.Configuration
                 },
                 Constants = new List<Constant>
                 {
-                    new Constant("WEBMANAGER_PORT", "21000"),
-                    new Constant("WEBMANAGER_SECUREPORT", "21001"),
-                    new Constant("VISU_PORT", "80"),
-                    new Constant("VISU_SECUREPORT", "443"),
-                    new Constant("HTTPS_ONLY", "false")
+                    new Constant(ConstantKey.WebManagerPort, ConstantValue.WebManagerPort),
+                    new Constant(ConstantKey.WebManagerSecurePort, ConstantValue.WebManagerSecurePort),
+                    new Constant(ConstantKey.WebVisuPort, ConstantValue.WebVisuPort),
+                    new Constant(ConstantKey.WebVisuSecurePort, ConstantValue.WebVisuSecurePort),
+                    new Constant(ConstantKey.HttpSecureOnly, ConstantValue.HttpSecureOnly)
                 }
 
             };
