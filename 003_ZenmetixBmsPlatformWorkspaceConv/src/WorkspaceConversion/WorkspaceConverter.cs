@@ -231,7 +231,7 @@ namespace Zenmetix.Bms.Platform.WorkspaceConverter.ViewModel.WorkspaceConversion
             }
             catch (Exception e)
             {
-                _logger.WriteLog(new LogEntryBag(LogLevel.Warning, $"${file}: Conversion failed for line\n\t \"{line}\" \n Error-Message =>{e.Message} \n Deactivating configuration."));
+                _logger.WriteLog(new LogEntryBag(LogLevel.Warning, $"{file}: Conversion failed for line\n\t \"{line}\" \n Error-Message =>{e.Message} \n Deactivating configuration."));
                 return "'" + line;
             }
         }
@@ -265,7 +265,7 @@ namespace Zenmetix.Bms.Platform.WorkspaceConverter.ViewModel.WorkspaceConversion
 
         protected virtual void OnProgressMade()
         {
-            progress?.Report(ProcessedFiles++);
+            progress?.Report(++ProcessedFiles);
         }
 
         private async Task ConvertProjectFile(string file)
@@ -466,12 +466,12 @@ namespace Zenmetix.Bms.Platform.WorkspaceConverter.ViewModel.WorkspaceConversion
             {
                 var blackList = new List<string> { "XDB.MaxDataAge", "SYS.Historizing" };
 
-                await ParseLinesAsync(file, line =>
+                var newLines = await ParseLinesAsync(file, line =>
                 {
-                    return blackList.Any(b => line.EndsWith(b)) ? null : line;
+                    return blackList.Any(b => line.Trim().StartsWith(b)) ? null : line;
                 });
 
-                WriteAllLines(file, configurationDirectory: ConfigDirectory.ConfigFiles, lines);
+                WriteAllLines(file, configurationDirectory: ConfigDirectory.ConfigFiles, newLines.Where(line => line != null));
             }
             else if (file.EndsWith("zenmetixOPCRouter.35.cfg"))
             {
@@ -486,12 +486,12 @@ namespace Zenmetix.Bms.Platform.WorkspaceConverter.ViewModel.WorkspaceConversion
                     "eibNode.ReceiverNetIDFilter"
                 };
 
-                await ParseLinesAsync(file, line =>
+                var newLines = await ParseLinesAsync(file, line =>
                 {
-                    return blackList.Any(b => line.EndsWith(b)) ? null : line;
+                    return blackList.Any(b => line.Trim().StartsWith(b)) ? null : line;
                 });
 
-                WriteAllLines(file, configurationDirectory: ConfigDirectory.ConfigFiles, lines);
+                WriteAllLines(file, configurationDirectory: ConfigDirectory.ConfigFiles, newLines.Where(line => line != null));
             }
             else if (file.EndsWith("zenmetixVoyagerServer.10.cfg"))
             {
@@ -518,16 +518,7 @@ namespace Zenmetix.Bms.Platform.WorkspaceConverter.ViewModel.WorkspaceConversion
             }
 
             var splits = line.Split(';');
-            var stringBuilder = new StringBuilder();
-            for (var i = 0; i < splits.Length; i++)
-            {
-                if (!excludeIndexes.Contains(i))
-                {
-                    stringBuilder.Append(splits[i]);
-                    if (i != splits.Length - 1) { stringBuilder.Append(";"); }
-                }
-            }
-            return stringBuilder.ToString();
+            return string.Join(";", splits.Where((split, i) => !excludeIndexes.Contains(i)));
         }
 
         public static string ReplaceKnxIp(this string line, int knxIndex, IEnumerable<GatewayDefinition> gatewayDefinitions)
@@ -610,14 +601,7 @@ namespace Zenmetix.Bms.Platform.WorkspaceConverter.ViewModel.WorkspaceConversion
         public static string ReplaceItemIdMultiple(this string line)
         {
             var regex = new System.Text.RegularExpressions.Regex(@"\\Item[\d]+");
-            var matches = regex.Matches(line);
-            var newLine = line;
-            foreach (System.Text.RegularExpressions.Match match in matches)
-            {
-                newLine = newLine.Replace(match.Value, "\\" + match.Value.ParseItemId());
-            }
-
-            return newLine;
+            return regex.Replace(line, match => "\\" + match.Value.ParseItemId());
         }
 
         public static string ParseItemId(this string id)
