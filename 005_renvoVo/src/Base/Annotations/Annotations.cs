@@ -107,6 +107,30 @@ namespace renvoVo.Base.Annotations
   #region Collections, LINQ and code analysis
 
   /// <summary>
+  /// Indicates that the value of the marked element could never be <c>null</c>.
+  /// </summary>
+
+  [System.AttributeUsage(System.AttributeTargets.All)]
+  public sealed class NotNullAttribute : System.Attribute { }
+
+  /// <summary>
+  /// Indicates that the method is used to notify that some property value changed.
+  /// </summary>
+
+  [System.AttributeUsage(System.AttributeTargets.Method)]
+  public sealed class NotifyPropertyChangedInvocatorAttribute : System.Attribute
+  {
+    public NotifyPropertyChangedInvocatorAttribute() { }
+
+    public NotifyPropertyChangedInvocatorAttribute(string parameterName)
+    {
+      ParameterName = parameterName;
+    }
+
+    public string ParameterName { get; private set; }
+  }
+
+  /// <summary>
   /// A method-only attribute whose single piece of data is the CollectionAccessType given at
   /// construction.
   /// </summary>
