@@ -40,7 +40,7 @@ namespace Zenmetix.Bms.Platform.WorkspaceConverter.ViewModel
             ConvertWorkSpaceCommand = new DelegateCommand(async _ => await ConvertWorkSpace());
             OpenDirectoryCommand = new DelegateCommand(_ => OpenDirectory());
 
-            mBmsInfoProvider__ = new BmsInfoProvider(ServerRegistrySettings.BmsServerType.PLATFORM);
+            mBmsInfoProvider__ = new BmsInfoProvider(ServerRegistrySettings.BmsServerType.Bms2);
             IsBmsServerInstalled = Directory.Exists(mBmsInfoProvider__.GetWorkspacesDirectory());
             Workspaces = IsBmsServerInstalled ? mBmsInfoProvider__.GetWorkspaces(true) : new System.Collections.Generic.List<string>();
         }
@@ -55,12 +55,11 @@ namespace Zenmetix.Bms.Platform.WorkspaceConverter.ViewModel
                 if (value == Workspaces.First())
                 {
                     OpenDirectoryCommand.Execute(null);
-                    mIsBmsFolder__ = false;
                     return;
                 }
 
                 mSelectedWorkspace__ = value;
-                mIsBmsFolder__ = true;
+                mIsBmsFolder__ = Workspaces.Contains(value);
                 OnPropertyChanged();
                 OnPropertyChanged(nameof(IsWorkspaceSelected));
                 ValidateSelectedWorkspace();
@@ -77,7 +76,7 @@ namespace Zenmetix.Bms.Platform.WorkspaceConverter.ViewModel
             }
         }
 
-        public bool HasWorkspaces => Workspaces.Count > 0;
+        public bool HasWorkspaces => Workspaces.Count > 1;
 
         public System.Collections.Generic.IList<string> Workspaces
         {
@@ -169,14 +168,14 @@ namespace Zenmetix.Bms.Platform.WorkspaceConverter.ViewModel
             {
                 View.ShowErrorMessage("Converting Error",
                     $"The given workspace could not be converted. Please verify it is a BMS2.0 Workspace.\n {ioe.Message}");
-               _logger.WriteLog(new LogEntryBag(LogLevel.ERROR, ioe.Message));
+               _logger.WriteLog(new LogEntryBag(LogLevel.Error, ioe.Message));
             }
             catch (Exception ex)
             {
                 
                 View.ShowErrorMessage("Converting Error",
                     "An unknown error occurred while converting the workspace. Check log [WorkspaceConverter/log] for details.");
-                _logger.WriteLog(new LogEntryBag(LogLevel.ERROR, ex.Message));
+                _logger.WriteLog(new LogEntryBag(LogLevel.Error, ex.Message));
 
                 if (View.ShowYesNoQuestionMessage("Open Log for",
                     "An unknown error occurred while converting the workspace. Open log for details?") ==
@@ -222,7 +221,7 @@ namespace Zenmetix.Bms.Platform.WorkspaceConverter.ViewModel
             }
             catch (Exception ex)
             {
-                _logger.WriteLog(new LogEntryBag(LogLevel.ERROR, $"Problem reading the chosen directory: {ex.Message};"));
+                _logger.WriteLog(new LogEntryBag(LogLevel.Error, $"Problem reading the chosen directory: {ex.Message};"));
                 SetError("The selected directory is not a valid Workspace!", nameof(SelectedWorkspace));
             }
         }

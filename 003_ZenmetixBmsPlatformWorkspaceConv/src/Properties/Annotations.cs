@@ -2,6 +2,11 @@ using System;
 
 namespace Zenmetix.Bms.Platform.WorkspaceConverter.ViewModel.Properties
 {
+    [AttributeUsage(AttributeTargets.All)]
+    public sealed class NotNullAttribute : Attribute
+    {
+    }
+
     [AttributeUsage(AttributeTargets.Parameter)]
     public sealed class InvokerParameterNameAttribute : Attribute
     {

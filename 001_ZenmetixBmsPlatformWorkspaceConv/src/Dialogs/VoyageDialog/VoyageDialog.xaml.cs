@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Windows;
-using renvoVo.Annotations;
+using renvoVo.Base.Annotations;
 using renvoVo.WPF;
 
 namespace Zenmetix.Bms.Platform.WorkspaceConverter.Dialogs.VoyageDialog
