@@ -1,5 +1,7 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using ConfigImport;
 using Xunit;
 using ZENMETIX.Toolbox.Config;
@@ -42,6 +44,67 @@ namespace ZENMETIX.Toolbox.Tests
                     "'10.0.0.2;IP-Router;3671;GW Old;;;;;;"
                 },
                 File.ReadAllLines(file));
+        }
+
+        [Fact]
+        public void SavingWithoutBackupReplacesTheWholeFile()
+        {
+            var file = TestFiles.Create("zenmetixGatewayDefinitions.35.dat",
+                "10.0.0.1;IP-Router;3671;GW1;;;;;;",
+                "10.0.0.2;IP-Router;3671;GW2;;;;;;");
+            var writer = new ConfigReaderWriterCsv(file);
+            var list = new List<KnxGatewayDefinition35>();
+            writer.Load(null, list);
+
+            list.RemoveAt(1);
+            Assert.True(writer.Save(list, null, false));
+
+            Assert.Equal(new[] { "10.0.0.1;IP-Router;3671;GW1;;;;;;" }, File.ReadAllLines(file));
+        }
+
+        [Fact]
+        public void LoadsConfigFilesByTheirFileNameAttribute()
+        {
+            var file = TestFiles.Create("zenmetixDeviceDefinitions.35.dat",
+                "1.1.1;10.0.0.1;60;Dimmer;Hall dimmer",
+                "'1.1.2;10.0.0.1;60;Switch;Hall switch");
+
+            var loaded = ConfigReaderWriterCsv.LoadConfigFiles(file, new List<Type> { typeof(KnxGatewayDefinition35), typeof(KnxDeviceDefinition35) }, true)
+                .Cast<KnxDeviceDefinition35>().ToList();
+
+            Assert.Equal(2, loaded.Count);
+            Assert.Equal("Dimmer", loaded[0].Description);
+            Assert.Equal("Hall dimmer", loaded[0].Alias);
+            Assert.Equal(ConfigState.Disabled, loaded[1].State);
+
+            Assert.Empty(ConfigReaderWriterCsv.LoadOnlyEnabledAndValidConfigFiles(file, new List<Type> { typeof(KnxGatewayDefinition35) }));
+            Assert.Single(ConfigReaderWriterCsv.LoadOnlyEnabledAndValidConfigFiles(file, new List<Type> { typeof(KnxDeviceDefinition35) }));
+        }
+
+        [Fact]
+        public void ImportMergesRowsByKey()
+        {
+            var existing = new List<KnxGatewayDefinition35>
+            {
+                new KnxGatewayDefinition35 { Ip = "10.0.0.1", Name = "Old", Location = "Hall" }
+            };
+            var imported = new List<KnxGatewayDefinition35>
+            {
+                new KnxGatewayDefinition35 { Ip = "10.0.0.1", Name = "New", Location = "Roof" },
+                new KnxGatewayDefinition35 { Ip = "10.0.0.2", Name = "Other" }
+            };
+
+            var added = DataImporter.Import(existing, imported);
+
+            Assert.Equal(new[] { "10.0.0.2" }, added.Select(g => g.Ip));
+            Assert.Equal("New", existing[0].Name);
+            Assert.Equal("Hall", existing[0].Location);
+
+            var comment = new KnxGatewayDefinition35 { State = ConfigState.Comment, Comment = "note" };
+            var addedExpress = DataImporter.ImportExpress(new List<KnxGatewayDefinition35> { comment, existing[0] },
+                new List<KnxGatewayDefinition35> { new KnxGatewayDefinition35 { State = ConfigState.Comment, Comment = "note" }, imported[1] },
+                typeof(KnxGatewayDefinition35));
+            Assert.Equal(new[] { "10.0.0.2" }, addedExpress.Select(g => g.Ip));
         }
     }
 }

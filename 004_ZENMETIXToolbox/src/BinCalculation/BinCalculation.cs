@@ -8,7 +8,7 @@ namespace ZENMETIX.Toolbox.BinCalculation
     {
         public static List<Bin> GetBins(DateTime start, DateTime end, TimeZoneInfo timeZoneInfo, GraphRange graphRange)
         {
-            return GetBins(start, end, timeZoneInfo, graphRange, 0, IntervalType.Hours, 0, DayOfWeek.Monday);
+            return GetBins(start, end, timeZoneInfo, graphRange, 0, IntervalType.Auto, 0, DayOfWeek.Monday);
         }
 
         public static List<Bin> GetBins(DateTime start, DateTime end, TimeZoneInfo timeZoneInfo, GraphRange graphRange, int interval,
@@ -20,7 +20,7 @@ namespace ZENMETIX.Toolbox.BinCalculation
         public static List<Bin> GetBins(DateTime start, DateTime end, TimeZoneInfo timeZoneInfo, GraphRange graphRange, int offset,
             DayOfWeek firstDayOfWeek)
         {
-            return GetBins(start, end, timeZoneInfo, graphRange, 0, IntervalType.Hours, offset, firstDayOfWeek);
+            return GetBins(start, end, timeZoneInfo, graphRange, 0, IntervalType.Auto, offset, firstDayOfWeek);
         }
 
         public static List<Bin> GetBins(DateTime start, DateTime end, TimeZoneInfo timeZoneInfo, int binCount, MeterPeriodType meterPeriod)
@@ -72,6 +72,10 @@ namespace ZENMETIX.Toolbox.BinCalculation
                 var daysUntilEndOfMonth = (EndOfMonth(timeIterator) - timeIterator).Days;
                 switch (intervalType)
                 {
+                    case IntervalType.Minutes:
+                        binCenter = timeIterator.AddSeconds(interval * 30.0);
+                        nextIterator = timeIterator.AddMinutes(interval);
+                        break;
                     case IntervalType.Hours:
                         binCenter = timeIterator.AddMinutes(interval * 30.0);
                         nextIterator = timeIterator.AddHours(interval);
@@ -79,6 +83,10 @@ namespace ZENMETIX.Toolbox.BinCalculation
                     case IntervalType.Days:
                         binCenter = timeIterator.AddHours(interval * 12.0);
                         nextIterator = timeIterator.AddDays(interval);
+                        break;
+                    case IntervalType.Weeks:
+                        binCenter = timeIterator.AddHours(interval * 84.0);
+                        nextIterator = timeIterator.AddDays(interval * 7);
                         break;
                     case IntervalType.Months:
                         if (interval % 2 == 0)

@@ -78,7 +78,7 @@ namespace ZENMETIX.Toolbox.Config
     public static IList<object> LoadConfigFiles(string fileName, IList<Type> configTypes, bool loadOnlyValid)
     {
         IList<object> configList = new List<object>();
-        ProducerDelegate<object> producer = GetProducer(fileName.ToLowerInvariant().FileNameWithoutPath(DirecorySeparator.All, false), configTypes);
+        ProducerDelegate<object> producer = GetProducer(fileName.ToLowerInvariant().FileNameWithoutPath(DirecorySeparator.All, true), configTypes);
         if (producer != null)
         {
             ConfigReaderWriterCsv objReader = new ConfigReaderWriterCsv(fileName, null);

@@ -113,7 +113,7 @@ namespace ZENMETIX.Toolbox.Config
                             {
                                 InternalLoad(xelem, o);
                             }
-                            else if (xelem.Value.Length > 0)
+                            else if (xelem.Value.Length > 0 && configAttribute.SetterDelegate != null)
                             {
                                 SetValue(o, pi, configAttribute, xelem.Value);
                             }

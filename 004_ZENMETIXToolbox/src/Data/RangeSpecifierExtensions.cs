@@ -35,6 +35,7 @@ namespace ZENMETIX.Toolbox.Data
 
                     long startPos = data.Length-1;
                     startPos -= range.StartPos;
+                    startPos -= items.Length - 1;
 
                     Array.Copy(data, startPos, items, 0, items.Length);
                     result.AddRange(items);

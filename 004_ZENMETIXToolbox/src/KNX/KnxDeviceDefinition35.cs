@@ -15,7 +15,7 @@ namespace ZENMETIX.Toolbox.KNX
         public int PollingInterval { get; set; }
         [ConfigCsv( fieldIndex: 3, parseMask: 0)]
         public string Description { get; set; }
-        [ConfigCsv( fieldIndex: 3, parseMask: 0)]
+        [ConfigCsv( fieldIndex: 4, parseMask: 0)]
         public string Alias { get; set; }
 
     }

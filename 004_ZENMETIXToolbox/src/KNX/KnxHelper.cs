@@ -114,7 +114,7 @@ namespace ZENMETIX.Toolbox.KNX
                 var b1 = data[1];
 
                 var addr = (int)b0;
-                addr &= 0x7f;
+                addr &= 0x3f;
 
                 DaliAddress = addr;
                 IsGroup = (b0 & (1 << 6)) > 0;

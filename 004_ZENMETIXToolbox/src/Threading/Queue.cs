@@ -18,7 +18,13 @@ namespace ZENMETIX.Toolbox.Threading
         public bool FireItems(IEnumerable<ThreadStart> items)
         {
             mThreadPool_.Pause(true);
-            return true;
+            var fired = true;
+            foreach (var item in items)
+            {
+                fired &= mThreadPool_.Fire(item) <= ThreadPool.ThreadPoolFireResult.Enqueued;
+            }
+            mThreadPool_.Pause(false);
+            return fired;
         }
     }
 }

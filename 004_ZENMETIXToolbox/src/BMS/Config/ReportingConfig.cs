@@ -24,6 +24,6 @@ namespace ZENMETIX.Toolbox.BMS.Config
         public string CompanyName { get; set; }
 
         [Config("xio.Reporting.LogoFileName")]
-        public string LogoFileName { get; }
+        public string LogoFileName { get; set; }
     }
 }

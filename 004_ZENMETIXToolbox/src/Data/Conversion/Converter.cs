@@ -171,17 +171,31 @@ namespace ZENMETIX.Toolbox.Data.Conversion
                 int value;
                 if (stringVal.StartsWith("0x") && int.TryParse(stringVal.Substring(2), NumberStyles.HexNumber, CultureInfo.CurrentCulture, out value))
                 {
-                    return Drawing::Color.FromArgb(value);
+                    return HexToColor(stringVal.Substring(2), value);
                 }
                 if (stringVal.StartsWith("#") && int.TryParse(stringVal.Substring(1), NumberStyles.HexNumber, CultureInfo.CurrentCulture, out value))
                 {
-                    return Drawing::Color.FromArgb(value);
+                    return HexToColor(stringVal.Substring(1), value);
                 }
             }
 
             int aa = ConvertTo<int>(inString);
 
             return Drawing::Color.FromArgb(aa);
+        }
+
+        /// <summary>
+        /// A colour without alpha digits (RRGGBB) is opaque
+        /// </summary>
+        private static Drawing::Color HexToColor(string hexDigits, int value)
+        {
+            return hexDigits.Length > 6 ? Drawing::Color.FromArgb(value) : Drawing::Color.FromArgb(255, Drawing::Color.FromArgb(value));
+        }
+
+        private static object StringToChar(object inString, Type tgtType)
+        {
+            var stringVal = inString as string;
+            return stringVal.IsNullOrEmpty() ? null : (object)stringVal[0];
         }
 
         #endregion Converter: Special String -> XX
@@ -384,7 +398,7 @@ namespace ZENMETIX.Toolbox.Data.Conversion
             AddConverter<string, float>(StringToFloat);
             AddConverter<string, double>(StringToDouble);
 
-            AddConverter<string, char>(StringToInt);
+            AddConverter<string, char>(StringToChar);
             AddConverter<string, sbyte>(StringToInt);
             AddConverter<string, Int16>(StringToInt);
             AddConverter<string, Int32>(StringToInt);

@@ -92,7 +92,7 @@ namespace ZENMETIX.Toolbox.Data.Extensions {
                     case "wid" :
                         return typeof (Int64);
                     case "int8" :
-                        return typeof (Byte);
+                        return typeof (SByte);
                     case "int16" :
                         return typeof (Int16);
                     case "int32" :
@@ -102,11 +102,11 @@ namespace ZENMETIX.Toolbox.Data.Extensions {
                     case "uint8" :
                         return typeof (Byte);
                     case "uint16" :
-                        return typeof (Int16);
+                        return typeof (UInt16);
                     case "uint32" :
-                        return typeof (Int32);
+                        return typeof (UInt32);
                     case "uint64" :
-                        return typeof (Int64);
+                        return typeof (UInt64);
                     case "real32" :
                         return typeof (Single);
                     case "real64" :

@@ -185,6 +185,7 @@ namespace ZENMETIX.Toolbox.Data.Storage
         {
             return new DataStoreLink<TID>
             {
+                Id = CreateNodeId(),
                 Source = source,
                 Target = target,
                 Name = name
@@ -194,6 +195,7 @@ namespace ZENMETIX.Toolbox.Data.Storage
         {
             return new DataStoreLink<TID>
             {
+                Id = CreateNodeId(),
                 Source = source,
                 Target = target,
                 Name = name,

@@ -103,7 +103,7 @@ namespace ZENMETIX.Toolbox.Data.Values
 
       public int ParseSelect( string valueIn, bool append = false )
       {
-         int cnt = mSelectList_.Count;
+         int cnt = append ? mSelectList_.Count : 0;
 
          if( !append )
          {
@@ -123,7 +123,7 @@ namespace ZENMETIX.Toolbox.Data.Values
 
       public int ParseEnum( string textIn, string valueIn, bool append = false )
       {
-         var cnt = mEnumDict_.Count;
+         var cnt = append ? mEnumDict_.Count : 0;
 
          if( !append )
          {

@@ -468,7 +468,7 @@ namespace ZENMETIX.Toolbox.IO.Extensions
 
         public static FileStream OpenWrite(this String self, bool createFile)
         {
-            return new FileStream(self, createFile ? FileMode.OpenOrCreate : FileMode.Open, FileAccess.Write);
+            return new FileStream(self, createFile ? FileMode.Create : FileMode.Open, FileAccess.Write);
         }
 
         public static FileStream FileStream(this String self, FileMode mode, FileAccess access)

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace ZENMETIX.Toolbox.IO.Logging
 {
@@ -34,13 +35,18 @@ namespace ZENMETIX.Toolbox.IO.Logging
             }
         }
 
-        public override LogLevel Level => LogBags?[LogLevel.Debug].Level ?? LogLevel.Info;
+        /// <summary>
+        /// The most detailed bag, the debug one if there is one
+        /// </summary>
+        protected LogEntryBag DetailBag => LogBags?.Values.FirstOrDefault();
 
-        public override LogContext Context => LogBags?[LogLevel.Debug].Context ?? LogContext.Default;
+        public override LogLevel Level => DetailBag?.Level ?? LogLevel.Info;
 
-        public override String Module => LogBags == null ? "general" : LogBags[LogLevel.Debug].Module;
+        public override LogContext Context => DetailBag?.Context ?? LogContext.Default;
 
-        public override String Message => LogBags == null ? "No message specified." : LogBags[LogLevel.Debug].Message;
+        public override String Module => DetailBag == null ? "general" : DetailBag.Module;
+
+        public override String Message => DetailBag == null ? "No message specified." : DetailBag.Message;
 
         public override LogEntryBag BagForLevel(LogLevel minLevel, LogLevel maxLevel)
         {
@@ -66,7 +72,7 @@ namespace ZENMETIX.Toolbox.IO.Logging
                 rBag = kvp.Value.Value;
             }
 
-            return rBag ?? LogBags?[LogLevel.Debug];
+            return rBag ?? DetailBag;
         }
     }
 

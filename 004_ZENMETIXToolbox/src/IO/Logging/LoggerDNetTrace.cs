@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.Globalization;
 using System.Text;
 
@@ -8,20 +9,22 @@ namespace ZENMETIX.Toolbox.IO.Logging
     {
         public virtual void WriteLog(LogEntryBag logBag)
         {
-            var msg = logBag.Message;
+            var msg = GenerateMessage(logBag.Message);
             switch (logBag.Level)
             {
                     case LogLevel.Debug:
+                        Trace.WriteLine(msg);
                         break;
                     case LogLevel.Info:
-                        break;
                     case LogLevel.Message:
+                        Trace.TraceInformation(msg);
                         break;
                     case LogLevel.Warning:
+                        Trace.TraceWarning(msg);
                         break;
                     case LogLevel.Error:
-                        break;
                     case LogLevel.Fatal:
+                        Trace.TraceError(msg);
                         break;
 
             }

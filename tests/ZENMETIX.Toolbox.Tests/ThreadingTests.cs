@@ -1,0 +1,60 @@
+using System;
+using System.Linq;
+using System.Threading;
+using Xunit;
+using ZENMETIX.Toolbox.Security.Watchdog;
+using ZENMETIX.Toolbox.Threading;
+using ThreadPool = ZENMETIX.Toolbox.Threading.ThreadPool;
+
+namespace ZENMETIX.Toolbox.Tests
+{
+    public class ThreadingTests
+    {
+        [Fact]
+        public void RunsWorkOnThePool()
+        {
+            var pool = new ThreadPool().Init(2, 10);
+            try
+            {
+                using (var done = new CountdownEvent(5))
+                {
+                    Assert.Equal(ThreadPool.ThreadPoolFireResult.Immediate, pool.Fire(() => done.Signal()));
+                    Assert.True(new Queue(pool).FireItems(Enumerable.Range(0, 4).Select(i => new ThreadStart(() => done.Signal()))));
+                    Assert.True(done.Wait(TimeSpan.FromSeconds(10)));
+                }
+            }
+            finally
+            {
+                pool.Stop(false);
+            }
+        }
+
+        [Fact]
+        public void LoopsUntilStopped()
+        {
+            var rounds = 0;
+            var loop = new ThreadLoop<int>("counter", step => Interlocked.Add(ref rounds, step), 1, sender => { Thread.Sleep(1); return true; });
+
+            loop.Start();
+            SpinWait.SpinUntil(() => Volatile.Read(ref rounds) > 3, TimeSpan.FromSeconds(10));
+            loop.Stop(false);
+            SpinWait.SpinUntil(() => !loop.IsRunning, TimeSpan.FromSeconds(10));
+
+            Assert.True(rounds > 3);
+            Assert.False(loop.IsRunning);
+        }
+
+        [Fact]
+        public void WatchdogReportsMethodsThatRunTooLong()
+        {
+            var expired = false;
+            new Watchdog(TimeSpan.FromSeconds(5), () => { }, sender => expired = true).Execute();
+            Assert.False(expired);
+
+            Assert.Throws<InvalidOperationException>(() => new Watchdog(TimeSpan.FromSeconds(5), () => throw new InvalidOperationException()).Execute());
+
+            new Watchdog(TimeSpan.FromMilliseconds(50), () => Thread.Sleep(10000), sender => expired = true).Execute();
+            Assert.True(expired);
+        }
+    }
+}
