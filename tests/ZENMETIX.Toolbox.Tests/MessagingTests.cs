@@ -54,5 +54,25 @@ namespace ZENMETIX.Toolbox.Tests
                 server.Stop();
             }
         }
+
+        [Fact]
+        public void WatchesTheServerStateOverThePlatformPipe()
+        {
+            var server = new NamedPipeServer(PipeNames.BmsPlatform, request => "{\"State\":true}", 1);
+            Assert.True(server.Start());
+            var monitor = new ServerConnectionStateMonitor();
+            var connected = new ManualResetEventSlim();
+            monitor.ConnectionStateChanged += (sender, e) => { if (e.ConnectionState) connected.Set(); };
+            try
+            {
+                monitor.Start();
+                Assert.True(connected.Wait(TimeSpan.FromSeconds(10)));
+            }
+            finally
+            {
+                monitor.Stop();
+                server.Stop();
+            }
+        }
     }
 }

@@ -302,6 +302,8 @@ namespace ZENMETIX.Toolbox.Threading
             }
             protected virtual void CreateThread()
             {
+                mResetEvent_ = new ManualResetEvent(false);
+
                 mThread_ = new Thread(RunMethod)
                 {
                     IsBackground = Globals.UseBackgroundThreads
@@ -361,17 +363,15 @@ namespace ZENMETIX.Toolbox.Threading
             {
                 bool keepRunning = true;
 
-                mResetEvent_ = new ManualResetEvent(false);
-
                 while(keepRunning)
                 {
                     try
                     {
                         if (!Stopping)
                         {
-                            mResetEvent_.Reset();
-
                             mResetEvent_.WaitOne();
+
+                            mResetEvent_.Reset();
                         }
 
                         if (!Stopping)
