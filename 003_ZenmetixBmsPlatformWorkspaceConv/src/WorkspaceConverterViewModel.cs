@@ -28,6 +28,7 @@ namespace Zenmetix.Bms.Platform.WorkspaceConverter.ViewModel
         private int mProcessedFiles__;
         private string mSelectedWorkspace__;
         private System.Collections.Generic.IList<string> mWorkspaces__;
+        private readonly System.Collections.Generic.IList<string> mBmsWorkspaces__;
         private int mFileCount__ = 1;
 
         public WorkspaceConverterViewModel(IWorkspaceConverterView view, IMainView mainView) : base(view)
@@ -42,7 +43,8 @@ namespace Zenmetix.Bms.Platform.WorkspaceConverter.ViewModel
 
             mBmsInfoProvider__ = new BmsInfoProvider(ServerRegistrySettings.BmsServerType.Bms2);
             IsBmsServerInstalled = Directory.Exists(mBmsInfoProvider__.GetWorkspacesDirectory());
-            Workspaces = IsBmsServerInstalled ? mBmsInfoProvider__.GetWorkspaces(true) : new System.Collections.Generic.List<string>();
+            mBmsWorkspaces__ = IsBmsServerInstalled ? mBmsInfoProvider__.GetWorkspaces(true) : new System.Collections.Generic.List<string>();
+            Workspaces = mBmsWorkspaces__;
         }
 
         public bool IsBmsServerInstalled { get; }
@@ -59,7 +61,7 @@ namespace Zenmetix.Bms.Platform.WorkspaceConverter.ViewModel
                 }
 
                 mSelectedWorkspace__ = value;
-                mIsBmsFolder__ = Workspaces.Contains(value);
+                mIsBmsFolder__ = mBmsWorkspaces__.Contains(value);
                 OnPropertyChanged();
                 OnPropertyChanged(nameof(IsWorkspaceSelected));
                 ValidateSelectedWorkspace();
@@ -83,7 +85,7 @@ namespace Zenmetix.Bms.Platform.WorkspaceConverter.ViewModel
             get => mWorkspaces__;
             private set
             {
-                mWorkspaces__ = value.ToList();
+                mWorkspaces__ = new System.Collections.ObjectModel.ObservableCollection<string>(value);
                 mWorkspaces__.Insert(0, "<Choose Folder ...>");
                 OnPropertyChanged();
             }
@@ -193,8 +195,11 @@ namespace Zenmetix.Bms.Platform.WorkspaceConverter.ViewModel
         private void OpenDirectory()
         {
             var path = View.ShowDirectoryDialog();
-            if (path != null)
-                SelectedWorkspace = path;
+            if (path == null)
+                return;
+            if (!Workspaces.Contains(path))
+                Workspaces.Add(path);
+            SelectedWorkspace = path;
         }
 
         protected override bool LoadViewModel()
@@ -222,6 +227,7 @@ namespace Zenmetix.Bms.Platform.WorkspaceConverter.ViewModel
             catch (Exception ex)
             {
                 _logger.WriteLog(new LogEntryBag(LogLevel.Error, $"Problem reading the chosen directory: {ex.Message};"));
+                IsValidWorkSpace = false;
                 SetError("The selected directory is not a valid Workspace!", nameof(SelectedWorkspace));
             }
         }

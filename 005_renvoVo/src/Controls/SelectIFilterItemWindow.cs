@@ -110,11 +110,11 @@ namespace renvoVo.Controls
         /// </summary>
         public SelectIFilterItemWindow(Task<IList<string>> loadStrings)
         {
+            ClearCommand = new DelegateCommand(ClearCommandAction);
             this.InitializeComponent();
             this.mLoadStrings__ = loadStrings;
             IsBusy.IsActive = true;
             this.Title = ZenmetixLocalization.Instance.GetLanguage("SelectWindow");
-            ClearCommand = new DelegateCommand(ClearCommandAction);
             this.Loaded += SelectIFilterItemWindow_Loaded;
         }
 
