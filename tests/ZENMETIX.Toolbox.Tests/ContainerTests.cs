@@ -51,6 +51,20 @@ namespace ZENMETIX.Toolbox.Tests
             Assert.Equal(new[] { "QualaTo", "XIO", "KNX" }, leaf.Path());
             Assert.Equal(7, tree.Root.Get(new[] { "QualaTo", "XIO", "KNX" }, false).Value);
             Assert.Null(tree.Root.Get("Other", false));
+
+            var root = new SearchableBranch();
+            root.Get(new[] { "site", "building", "floor" }, true).Value = 3;
+            Assert.Equal(3, root.Find("site", "building", "floor").Value.Value);
+            Assert.False(root.Find("site", "floor").Found);
+        }
+
+        private class SearchableBranch : TreeBranch<string, int>
+        {
+            public SearchableBranch() : base(null)
+            {
+            }
+
+            public Result Find(params string[] path) => Search(path, DefaultSearch);
         }
 
         [Fact]

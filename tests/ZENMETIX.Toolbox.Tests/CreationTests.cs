@@ -63,6 +63,8 @@ namespace ZENMETIX.Toolbox.Tests
             var engine = Singleton.GetAndSetIfNotExisting(() => new Engine());
             Assert.Same(engine, Singleton.Get<Engine>());
             Assert.True(Singleton.Has<Engine>());
+            Singleton.Set(new Engine(), false);
+            Assert.Same(engine, Singleton.Get<Engine>());
             Assert.Throws<Singleton.SingletonException>(() => Singleton.Get<IEngine>());
         }
 
@@ -105,7 +107,11 @@ namespace ZENMETIX.Toolbox.Tests
             var link = Assert.Single(store.GetLinksForObjectAsSource(building));
             Assert.Equal("floor", link.Target);
             Assert.Same(link, store.GetLink(link.Id));
-            Assert.Single(store.GetLinksForTarget("floor", "hierarchy"));
+            // Ids and link types read from a file are equal strings, not the same instances
+            var hierarchy = new string("hierarchy".ToCharArray());
+            Assert.Equal(DataStore<string>.DataStoreResult.LinkAlreadyExists, store.CreateLink(building, new Node(new string("floor".ToCharArray())), "contains", hierarchy, true));
+            Assert.Single(store.GetLinksForSource("building", hierarchy));
+            Assert.Single(store.GetLinksForTarget("floor", hierarchy));
 
             store.DeleteChilds(building, true, true);
             Assert.Null(store.GetObject("floor"));

@@ -1,5 +1,8 @@
 using System;
+using System.IO;
+using System.Runtime.Serialization.Formatters.Binary;
 using Xunit;
+using ZENMETIX.Toolbox.Executables;
 using ZENMETIX.Toolbox.Data.Injection;
 using ZENMETIX.Toolbox.Exceptions;
 
@@ -24,6 +27,13 @@ namespace ZENMETIX.Toolbox.Tests
             var failed = Assert.Throws<TypeKernel.CreateException>(() => new TypeKernel().Create<IDisposable>());
             Assert.Equal(typeof(IDisposable), failed.FailedType);
             Assert.Equal("filePath", Assert.Throws<StringNullOrEmptyException>(() => new Config.XmlConfigReaderWriter<object>("")).ParamName);
+
+            using (var stream = new MemoryStream())
+            {
+                new BinaryFormatter().Serialize(stream, new ExecutableException("netsh failed"));
+                stream.Position = 0;
+                Assert.Equal("netsh failed", ((ExecutableException)new BinaryFormatter().Deserialize(stream)).Message);
+            }
         }
     }
 }

@@ -49,6 +49,12 @@ namespace ZENMETIX.Toolbox.Tests
 
             Assert.True(NetSh.DeleteSslCert("127.0.0.1", 8443).Successful);
             Assert.False(NetSh.ShowSslCert("127.0.0.1", 8443).Successful);
+            Assert.True(NetSh.ShowSslCert("bms.local", 8443).Successful);
+            Assert.True(NetSh.DeleteSslCert("bms.local", 8443).Successful);
+
+            // Without an assembly the app id is the toolbox's own
+            Assert.True(NetSh.AddSslCert("127.0.0.1", 8444, "ABCD").Successful);
+            Assert.Contains("appid : {" + ((GuidAttribute)typeof(NetSh).Assembly.GetCustomAttributes(typeof(GuidAttribute), true)[0]).Value + "}", NetSh.ShowSslCert("127.0.0.1", 8444).Result);
         }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Threading;
+using System.Threading.Tasks;
 using Xunit;
 using ZENMETIX.Toolbox.Security.Watchdog;
 using ZENMETIX.Toolbox.Threading;
@@ -26,6 +27,40 @@ namespace ZENMETIX.Toolbox.Tests
             finally
             {
                 pool.Stop(false);
+            }
+        }
+
+        [Fact]
+        public async Task RunsEveryFiredOrQueuedItem()
+        {
+            var pool = new ThreadPool().Init(4, 0);
+            try
+            {
+                using (var done = new CountdownEvent(20000))
+                {
+                    // Without a queue each item is fired again until a thread is free
+                    await Task.WhenAll(Enumerable.Range(0, 4).Select(p => Task.Run(() =>
+                    {
+                        for (var i = 0; i < 5000 && SpinWait.SpinUntil(() => pool.Fire(() => done.Signal()) == ThreadPool.ThreadPoolFireResult.Immediate, TimeSpan.FromSeconds(10)); i++)
+                        {
+                        }
+                    })));
+                    Assert.True(done.Wait(TimeSpan.FromSeconds(10)));
+                }
+            }
+            finally
+            {
+                pool.Stop(false);
+            }
+
+            using (var dispatcher = new ThreadDispatcher())
+            using (var done = new CountdownEvent(4))
+            {
+                // A queue size of 0 takes the number of threads
+                dispatcher.SetThreading(2, 0);
+                for (var i = 0; i < 4; i++)
+                    dispatcher.Work(() => { Thread.Sleep(50); done.Signal(); });
+                Assert.True(done.Wait(TimeSpan.FromSeconds(10)));
             }
         }
 

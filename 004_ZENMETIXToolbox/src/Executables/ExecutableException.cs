@@ -10,6 +10,7 @@ namespace ZENMETIX.Toolbox.Executables
     /// <summary>
     /// Exception for executables
     /// </summary>
+    [Serializable]
     public class ExecutableException : Exception
     {
         public ExecutableException() { }

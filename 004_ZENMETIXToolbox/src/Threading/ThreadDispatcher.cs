@@ -47,7 +47,7 @@ namespace ZENMETIX.Toolbox.Threading
                 }
 
                 if (mThreadPool_ == null) mThreadPool_ = new ThreadPool();
-                mThreadPool_.Init(maxThreads, maxQueue);
+                mThreadPool_.Init(maxThreads, maxQueue == 0 ? maxThreads : maxQueue);
             }
         }
 

@@ -135,10 +135,13 @@ namespace ZENMETIX.Toolbox.Threading
 
         protected bool AddOpenWorkThread(WorkThread wt)
         {
-            if (mStopped_)
-                return false;
+            lock (mLockObj_)
+            {
+                if (mStopped_)
+                    return false;
 
-            mOpenThreadSlots_.Enqueue(wt);
+                mOpenThreadSlots_.Enqueue(wt);
+            }
 
             return true;
         }

@@ -56,11 +56,11 @@ namespace ZENMETIX.Toolbox.Data.Collections
             {
                 return new Result() { Found = true, Value = branch };
             }
-            if(!Branches.ContainsKey(elementList[listIndex]))
+            if(!branch.Branches.ContainsKey(elementList[listIndex]))
             {
                 return new Result();
             }
-            return method(Branches[elementList[listIndex]], 
+            return method(branch.Branches[elementList[listIndex]], 
                           elementList, listIndex + 1, 
                           method);
         }

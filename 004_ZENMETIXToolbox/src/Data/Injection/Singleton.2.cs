@@ -187,6 +187,8 @@ namespace ZENMETIX.Toolbox.Data.Injection
                 Type tn = typeof(T);
                 try
                 {
+                    if (!overrideSingle && SingletonPolicy.HasType(tn))
+                        return;
                     SingletonPolicy.SetType(tn, single);
                 }
                 catch (Exception ex)

@@ -212,9 +212,9 @@ namespace ZENMETIX.Toolbox.Data.Storage
                     var links = GetLinksForSource(src.Id);
                     foreach (var lnk in links)
                     {
-                        if (lnk.Target == target.Id)
+                        if (Equals(lnk.Target, target.Id))
                         {
-                            if (type == null || type == lnk.ReferenceType)
+                            if (type == null || Equals(type, lnk.ReferenceType))
                                 return DataStoreResult.LinkAlreadyExists;
                         }
                     }
@@ -296,7 +296,7 @@ namespace ZENMETIX.Toolbox.Data.Storage
             var links = GetLinksForSource(srcId);
             links.ForEach(p => 
             {
-                if (p.ReferenceType == referenceType)
+                if (Equals(p.ReferenceType, referenceType))
                     res.Add(p);
             });
             return res;
@@ -312,7 +312,7 @@ namespace ZENMETIX.Toolbox.Data.Storage
             var links = GetLinksForTarget(srcId);
             links.ForEach(p =>
             {
-                if (p.ReferenceType == referenceType)
+                if (Equals(p.ReferenceType, referenceType))
                     res.Add(p);
             });
 			return res;

@@ -10,7 +10,9 @@ namespace ZENMETIX.Toolbox.OS.Console
         private const string cAddIpCommand__ =      @"http add sslcert ipport=""{0}:{1}"" certhash=""{2}"" appid=""{{{3}}}""";
         private const string cAddHostCommand__ =    @"http add sslcert hostnameport=""{0}:{1}"" certhash=""{2}"" appid=""{{{3}}}"" certstorename=MY";
         private const string cDeleteIpCommand__ =   @"http delete sslcert ipport=""{0}:{1}""";
+        private const string cDeleteHostCommand__ = @"http delete sslcert hostnameport=""{0}:{1}""";
         private const string cShowIpCommand__ =     @"http show sslcert ipport=""{0}:{1}""";
+        private const string cShowHostCommand__ =   @"http show sslcert hostnameport=""{0}:{1}""";
 
         private static string RemoveQuotes(string value)
         {
@@ -30,12 +32,12 @@ namespace ZENMETIX.Toolbox.OS.Console
 
         public static ProcessResponse DeleteSslCert(string ipAddress, int port)
         {
-            return Process.Execute("netsh.exe", string.Format(cDeleteIpCommand__, RemoveQuotes(ipAddress), port));
+            return Process.Execute("netsh.exe", string.Format(ipAddress.IsIpAddress() ? cDeleteIpCommand__ : cDeleteHostCommand__, RemoveQuotes(ipAddress), port));
         }
 
         public static ProcessResponse ShowSslCert(string ipAddress, int port)
         {
-            return Process.Execute("netsh.exe", string.Format(cShowIpCommand__, RemoveQuotes(ipAddress), port));
+            return Process.Execute("netsh.exe", string.Format(ipAddress.IsIpAddress() ? cShowIpCommand__ : cShowHostCommand__, RemoveQuotes(ipAddress), port));
         }
 
         public static ProcessResponse AddSslCert(string ipAddress, int port, string thumbPrint, Assembly assembly = null)
