@@ -58,6 +58,7 @@ namespace WorkspaceConversion.Tests
                 }),
                 ("DataFiles/zenmetixTelegramDefinitions.35.dat", new[] { "T1;10.0.0.1;1/2/3;f3;f4;f5;f6;f7;x8;x9;x10;f11;f12;f13;x14;f15;x16;x17" }),
                 ("DataFiles/zenmetixDeviceDefinitions.35.dat", new[] { "D1;10.0.0.11;1.1.5;Dimmer;old;x" }),
+                ("DataFiles/zenmetixKNXObjectDefinitions.dat", new[] { "O1;1;2;3;4;5;6;7;8;9;10;11;10.0.0.11;13" }),
                 ("DataFiles/zenmetixVLinks.40.dat", new[] { @"QualaTo\Virtual\Item5;QualaTo\Virtual\Item50;QualaTo\XIO\KNX\10.0.0.1\1/2/3" }),
                 ("DataFiles/zenmetixClientDefinitions.10.dat", new[] { "client" }),
                 ("DataFiles/zenmetixValues.35.dat", new[] { "value" }),
@@ -87,7 +88,7 @@ namespace WorkspaceConversion.Tests
 
             Assert.Equal(workspace + ".sew4", Path.GetFileName(package));
             Assert.Equal(new[] { "MarsModuleIgnore" }, messages);
-            Assert.Equal(17, converter.FileCount);
+            Assert.Equal(18, converter.FileCount);
             Assert.Equal(converter.FileCount, progress.Reports.Max());
 
             using (var zip = ZipFile.OpenRead(package))
@@ -102,6 +103,7 @@ namespace WorkspaceConversion.Tests
                     Entry(zip, "DataFiles/zenmetixGatewayDefinitions.40.dat"));
                 Assert.Equal(new[] { "T1;GW;1/2/3;f3;f4;f5;f6;f7;f11;f12;f13;f15" }, Entry(zip, "DataFiles/zenmetixTelegramDefinitions.40.dat"));
                 Assert.Equal(new[] { "D1;GW_1;1.1.5;Dimmer;x" }, Entry(zip, "DataFiles/zenmetixDeviceDefinitions.40.dat"));
+                Assert.Equal(new[] { "O1;1;2;3;4;5;6;7;8;9;10;11;GW_1;13" }, Entry(zip, "DataFiles/zenmetixKNXObjectDefinitions.dat"));
                 Assert.Equal(new[] { @"QualaTo\Virtual\Item005;QualaTo\Virtual\Item050;QualaTo\XIO\KNX\GW\1/2/3" }, Entry(zip, "DataFiles/zenmetixVLinks.40.dat"));
                 Assert.Equal(new[] { "value" }, Entry(zip, "DataFiles/zenmetixValues.40.dat"));
                 Assert.Equal(new[] { @"QualaTo\XIO\KNX\GW\1/2/3;QualaTo\XIO\KNX\GW_1\1/2/4;a;b;c;d;e;QualaTo\XIO\KNX\GW\4/5/6" }, Entry(zip, "EventFiles/zenmetixTaskDefinitions.35.dat"));

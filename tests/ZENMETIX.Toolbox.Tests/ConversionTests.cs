@@ -20,6 +20,8 @@ namespace ZENMETIX.Toolbox.Tests
             Assert.True("T".ConvertTo<bool>());
             Assert.False("false".ConvertTo<bool>());
             Assert.Equal(7, "x".ConvertTo(7));
+            Assert.Equal(7, ((object)null).ConvertTo(7));
+            Assert.Equal(DayOfWeek.Friday, 5.ConvertTo(typeof(DayOfWeek)));
             Assert.Equal(1.5, "1.5".ConvertTo<double>());
             Assert.Equal(new List<int> { 1, 2 }, new[] { "1", "2" }.ConvertList<int>());
             Assert.Equal(typeof(ushort), Converter.StringToType("uint16", null));
@@ -39,6 +41,7 @@ namespace ZENMETIX.Toolbox.Tests
         public void ReadsEnumDescriptions()
         {
             Assert.Equal("coil", EnumHelper.GetEnumDescription(ModbusDatapointDefinition.ModbusDatapointType.Coil));
+            Assert.Equal("Class, Method", EnumHelper.GetEnumDescription(AttributeTargets.Class | AttributeTargets.Method));
             Assert.True(EnumHelper.TryParseDescription("Input Register", true, out ModbusDatapointDefinition.ModbusDatapointType type));
             Assert.Equal(ModbusDatapointDefinition.ModbusDatapointType.InputRegister, type);
             Assert.False(EnumHelper.TryParseDescription("Input Register", false, out type));

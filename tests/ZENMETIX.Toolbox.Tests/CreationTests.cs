@@ -116,6 +116,14 @@ namespace ZENMETIX.Toolbox.Tests
             store.DeleteChilds(building, true, true);
             Assert.Null(store.GetObject("floor"));
             Assert.Null(store.GetLink(link.Id));
+            Assert.Empty(store.GetLinksForObjectAsSource(building));
+
+            // A recursive delete follows a cycle once
+            var room = store.AddObject(new Node("room"));
+            Assert.Equal(DataStore<string>.DataStoreResult.Ok, store.CreateLink(building, room, "contains", null, false));
+            Assert.Equal(DataStore<string>.DataStoreResult.Ok, store.CreateLink(room, building, "belongs", null, false));
+            store.DeleteObject(building, true, true);
+            Assert.Null(store.GetObject("room"));
         }
     }
 }

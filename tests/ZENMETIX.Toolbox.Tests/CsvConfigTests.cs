@@ -79,6 +79,11 @@ namespace ZENMETIX.Toolbox.Tests
 
             Assert.Empty(ConfigReaderWriterCsv.LoadOnlyEnabledAndValidConfigFiles(file, new List<Type> { typeof(KnxGatewayDefinition35) }));
             Assert.Single(ConfigReaderWriterCsv.LoadOnlyEnabledAndValidConfigFiles(file, new List<Type> { typeof(KnxDeviceDefinition35) }));
+
+            // Invalid rows are only left out when asked
+            File.AppendAllText(file, "1.1.3;10.0.0.1;99999999999;Switch;Hall switch\n");
+            Assert.Equal(2, ConfigReaderWriterCsv.LoadConfigFiles(file, new List<Type> { typeof(KnxDeviceDefinition35) }, true).Count);
+            Assert.Equal(3, ConfigReaderWriterCsv.LoadConfigFiles(file, new List<Type> { typeof(KnxDeviceDefinition35) }, false).Count);
         }
 
         [Fact]

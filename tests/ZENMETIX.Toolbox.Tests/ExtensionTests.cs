@@ -35,6 +35,7 @@ namespace ZENMETIX.Toolbox.Tests
             Assert.Equal(10, 15.ToRange(1, 10));
             Assert.Equal(7, 3.Max(7));
             Assert.Equal(5, 4.SetBit((ushort)0));
+            Assert.Equal(4, 5.SetBit(false, (ushort)0));
             Assert.Equal(4, 5.ClearBit((ushort)0));
             Assert.True(4.GetBit((ushort)2));
             Assert.True(Tuple.Create(1, 5).InRange(5));
@@ -68,6 +69,9 @@ namespace ZENMETIX.Toolbox.Tests
             copy.Children[0].Name = "changed";
 
             Assert.Equal("child", tree.Children[0].Name);
+            // Equal but distinct objects stay distinct in the copy
+            var versions = (List<Version>)new List<Version> { new Version(1, 0), new Version(1, 0) }.DeepClone();
+            Assert.NotSame(versions[0], versions[1]);
             Assert.Equal(typeof(int), typeof(List<int>).GetGenericType());
             Assert.NotNull(typeof(ExtensionTests).GetMethod(nameof(ClonesAndReflectsObjects)).GetCustomAttributes(typeof(FactAttribute), false).FirstOrDefault());
         }

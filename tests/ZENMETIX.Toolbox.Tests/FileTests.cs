@@ -21,6 +21,7 @@ namespace ZENMETIX.Toolbox.Tests
             Assert.Equal("converter.log", "/var/log/converter.log".FileNameWithoutPath(DirecorySeparator.Web, true));
             Assert.Equal("log", "converter.LOG".FileExtension());
             Assert.Equal(new[] { "BMS", "WS", "a" }, @"C:\BMS\WS\a\file.txt".GetPathElements(DirecorySeparator.OS, true).Skip(1));
+            Assert.Empty("file.txt".GetPathElements(DirecorySeparator.OS, true));
         }
 
         [Fact]

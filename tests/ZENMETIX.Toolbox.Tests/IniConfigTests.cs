@@ -15,7 +15,7 @@ namespace ZENMETIX.Toolbox.Tests
         {
             var file = TestFiles.Create("xio.Reporting.cfg",
                 "xio.Reporting.ApiPort: 23000",
-                "xio.Reporting.CompanyName:ACME",
+                "xio.Reporting.CompanyName :ACME",
                 "xio.Reporting.LogoFileName:brand.png",
                 "Other.Key:kept");
 

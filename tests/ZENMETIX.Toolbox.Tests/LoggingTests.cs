@@ -31,6 +31,7 @@ namespace ZENMETIX.Toolbox.Tests
 
             manager.WriteLog(new LogEntryBag(LogLevel.Warning, "core", "disk low"));
             manager.WriteLog(new LogEntryBag(LogLevel.Debug, "details"));
+            manager.WriteLog(new LogComplexEntryBag(new LogEntryBag(LogLevel.Debug, "stack trace")));
 
             Assert.Single(recorder.Bags);
             var line = Assert.Single(File.ReadAllLines(file));

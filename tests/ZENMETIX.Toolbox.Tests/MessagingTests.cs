@@ -41,13 +41,19 @@ namespace ZENMETIX.Toolbox.Tests
         public void AnswersRequestsOverANamedPipe()
         {
             var pipeName = "ToolboxTests" + Guid.NewGuid().ToString("N");
-            var server = new NamedPipeServer(pipeName, request => request == RequestKeywords.ServerState ? "{\"State\":true}" : "null", 2);
+            var server = new NamedPipeServer(pipeName, request => request == "fail" ? throw new InvalidOperationException() : request == RequestKeywords.ServerState ? "{\"State\":true}" : "null", 2);
             Assert.True(server.Start());
             try
             {
                 var client = new NamedPipeClient(pipeName);
                 Assert.True(client.Write<ServerState>(RequestKeywords.ServerState).State);
                 Assert.Null(client.Write<ServerState>("other"));
+
+                // A failed request frees its instance for the next client
+                var failed = System.Threading.Tasks.Task.Run(() => Record.Exception(() => new NamedPipeClient(pipeName).Write<ServerState>("fail")));
+                Assert.True(failed.Wait(TimeSpan.FromSeconds(10)));
+                var next = System.Threading.Tasks.Task.Run(() => new NamedPipeClient(pipeName).Write<ServerState>(RequestKeywords.ServerState));
+                Assert.True(next.Wait(TimeSpan.FromSeconds(10)) && next.Result.State);
             }
             finally
             {

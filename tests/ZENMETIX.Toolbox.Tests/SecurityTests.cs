@@ -36,6 +36,9 @@ namespace ZENMETIX.Toolbox.Tests
             Assert.False(manager.Access(context, "plant/hall", new AccessToken("guest")));
             Assert.True(manager.Access(context, new AccessToken("guest"), "plant", "lobby"));
             Assert.False(manager.Access(context, "plant", new AccessToken("operator")));
+            // An unset pass token is no open sign
+            Assert.True(manager.AddRule("plant/cellar", new TokenRule { PassToken = new AccessToken("") }));
+            Assert.False(manager.Access(context, "plant/cellar", new AccessToken("guest")));
 
             Assert.True(manager.RemoveDomain("plant/hall"));
             Assert.False(manager.Access(context, "plant/hall", new AccessToken("operator")));

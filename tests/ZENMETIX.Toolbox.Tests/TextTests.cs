@@ -38,6 +38,8 @@ namespace ZENMETIX.Toolbox.Tests
             Assert.False("QualaTo\\XIO\\KNX".MatchStringPattern("qualato*knx", true));
             Assert.True("Item5".MatchStringPattern("Item?"));
             Assert.Equal(new[] { "Item5" }, new[] { "Item5", "Item50" }.MatchStringPattern("Item?"));
+            Assert.False("".MatchStringPattern("Item?"));
+            Assert.Empty(new[] { "" }.MatchStringPattern("Item?"));
         }
 
         [Fact]
@@ -50,6 +52,12 @@ namespace ZENMETIX.Toolbox.Tests
             Assert.Equal("set lamp off", stream.ToString());
             Assert.True(stream.Validate(token => token.Length < 5));
             Assert.False(stream.Validate(token => token != "lamp"));
+
+            // The flags of the token that the worker returns are kept
+            Assert.True(stream.Process(token => new StringTokenStream.StringToken { Value = token.Value, IsSeperator = token.Value == "lamp" }));
+            var separators = new System.Collections.Generic.List<string>();
+            stream.Process(token => { if (token.IsSeperator) separators.Add(token.Value); return token; });
+            Assert.Equal(new[] { "lamp" }, separators);
         }
 
         [Fact]

@@ -23,11 +23,34 @@ namespace ZENMETIX.Toolbox.Tests
                     Assert.True(new Queue(pool).FireItems(Enumerable.Range(0, 4).Select(i => new ThreadStart(() => done.Signal()))));
                     Assert.True(done.Wait(TimeSpan.FromSeconds(10)));
                 }
+
+                // A stopped pool runs work again after Init
+                pool.Stop(false);
+                pool.Init(2, 10);
+                using (var again = new ManualResetEventSlim())
+                {
+                    Assert.Equal(ThreadPool.ThreadPoolFireResult.Immediate, pool.Fire(() => again.Set()));
+                    Assert.True(again.Wait(TimeSpan.FromSeconds(10)));
+                }
             }
             finally
             {
                 pool.Stop(false);
             }
+        }
+
+        [Fact]
+        public void RunsDueScheduledTasksOnce()
+        {
+            var sheduler = new ZENMETIX.Toolbox.Tasks.Sheduler<string>();
+            var runs = 0;
+            // A task's action may schedule another one
+            sheduler.Add(TimeSpan.FromMilliseconds(-1), "now", () => { runs++; sheduler.Add(TimeSpan.FromHours(1), "later", () => runs += 100); });
+
+            sheduler.Tick();
+            sheduler.Tick();
+
+            Assert.Equal(1, runs);
         }
 
         [Fact]

@@ -74,6 +74,7 @@ namespace ZENMETIX.Toolbox.Tests
             var formater = new JsonFormater(true);
             var json = formater.AddJsonPropertyNoStringWrap(formater.AddJsonProperty(new StringBuilder("{"), "name", "Lamp", false, true), "on", "true").Append("}");
             Assert.Equal("{\"name\" : \"Lamp\",\"on\" : true}", json.ToString());
+            Assert.Equal("{\"text\" : \"say \\\"hi\\\"\",", formater.AddJsonProperty(new StringBuilder("{"), "text", "say \"hi\"", false, true).ToString());
 
             var flat = "{\"a\":\"1\",\"b\":\"x y\"}".JsonFlatElements();
             Assert.Equal("1", flat["a"]);

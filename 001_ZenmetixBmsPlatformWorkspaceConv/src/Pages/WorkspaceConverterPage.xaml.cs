@@ -64,10 +64,9 @@ namespace Zenmetix.Bms.Platform.WorkspaceConverter.Pages
 
 							if (saveFileDialog1.FileName != "")
 							{
-                                var file = File.OpenRead(path);
-                                fileStream.WriteData(file.GetBytes());
-                                fileStream.Close();
-                                file.Close();
+                                using (fileStream)
+                                using (var file = File.OpenRead(path))
+                                    fileStream.WriteData(file.GetBytes());
                                 return true;
 							}
 

@@ -265,7 +265,8 @@ namespace Zenmetix.Bms.Platform.WorkspaceConverter.ViewModel.WorkspaceConversion
 
         protected virtual void OnProgressMade()
         {
-            progress?.Report(++ProcessedFiles);
+            ProcessedFiles++;
+            progress?.Report(ProcessedFiles);
         }
 
         private async Task ConvertProjectFile(string file)
@@ -546,7 +547,8 @@ namespace Zenmetix.Bms.Platform.WorkspaceConverter.ViewModel.WorkspaceConversion
             var newAddress = address;
             foreach (var definition in gatewayDefinitions)
             {
-                newAddress = newAddress.Replace(definition.Address, definition.Name);
+                // Whole addresses only, so 10.0.0.1 is not replaced inside 10.0.0.10
+                newAddress = System.Text.RegularExpressions.Regex.Replace(newAddress, @"(?<![\d.])" + System.Text.RegularExpressions.Regex.Escape(definition.Address) + @"(?![\d.])", definition.Name);
             }
 
             return line.Replace(address, newAddress);

@@ -17,7 +17,10 @@ namespace ZENMETIX.Toolbox.BMS
 
         public static Boolean ExistsSubKey(this RegistryKey self, String key)
         {
-            return self.OpenSubKey(key) != null;
+            using (var subKey = self.OpenSubKey(key))
+            {
+                return subKey != null;
+            }
         }
 
         public static T Read<T>(this RegistryKey self, String fullKey)
@@ -38,10 +41,12 @@ namespace ZENMETIX.Toolbox.BMS
             if (pathName.EndsWith(@"\"))
                 pathName = pathName.Substring(0, pathName.Length - 1);
 
-            var sKey = self.OpenSubKey(pathName);
-            return sKey == null
-                ? default(T)
-                : sKey.GetValue(valName, default(T)).ConvertTo<T>();
+            using (var sKey = self.OpenSubKey(pathName))
+            {
+                return sKey == null
+                    ? default(T)
+                    : sKey.GetValue(valName, default(T)).ConvertTo<T>();
+            }
         }
         #endregion
     }

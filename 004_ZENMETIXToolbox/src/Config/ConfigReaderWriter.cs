@@ -100,7 +100,7 @@ namespace ZENMETIX.Toolbox.Config
                                     int pos = line.IndexOf(mConfigElementSeperator_, StringComparison.Ordinal);
                                     if (pos > 0)
                                     {
-                                        confLines[line.Substring(0, pos)] = line.Substring(pos + configSepLen);
+                                        confLines[line.Substring(0, pos).TrimEnd()] = line.Substring(pos + configSepLen);
                                     }
                                     else
                                     {
@@ -111,11 +111,13 @@ namespace ZENMETIX.Toolbox.Config
                         }
                         catch (Exception)
                         {
+                            return false;
                         }
                     }
                 }
                 catch (Exception)
                 {
+                    return false;
                 }
             }
 
@@ -129,6 +131,7 @@ namespace ZENMETIX.Toolbox.Config
             }
             catch (Exception)
             {
+                success = false;
             }
 
             try

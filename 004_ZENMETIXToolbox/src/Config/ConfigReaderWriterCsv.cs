@@ -82,7 +82,7 @@ namespace ZENMETIX.Toolbox.Config
         if (producer != null)
         {
             ConfigReaderWriterCsv objReader = new ConfigReaderWriterCsv(fileName, null);
-            objReader.LoadOnlyValid(producer,configList);
+            objReader.Load(producer, configList, ignoreInvalid: loadOnlyValid);
         }
         return configList;
     }

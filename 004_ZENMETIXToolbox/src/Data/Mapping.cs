@@ -71,7 +71,7 @@ namespace ZENMETIX.Toolbox.Data
                     foreach (var weight in Map.Keys.Reverse())
                     {
                         MappingEntry winner = null;
-                        var winnerNameLen = 0;
+                        var winnerNameLen = -1;
 
                         foreach (var entry in Map[weight])
                         {

@@ -152,12 +152,12 @@ namespace ZENMETIX.Toolbox.KNX
                 foreach (var info in infos)
                 {
                     TypeInfoEnum themap;
-                    if (!Enum.TryParse(info, out themap))
+                    if (!Enum.TryParse(info, out themap) || !Enum.IsDefined(typeof (TypeInfoEnum), themap))
                     {
                         byte mapBy;
                         if (Byte.TryParse(info, out mapBy))
                         {
-                            if (Enum.IsDefined(typeof (TypeInfoEnum), mapBy))
+                            if (Enum.IsDefined(typeof (TypeInfoEnum), (int)mapBy))
                             {
                                 themap = (TypeInfoEnum) mapBy;
                             }

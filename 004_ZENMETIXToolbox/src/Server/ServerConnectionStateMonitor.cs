@@ -19,7 +19,7 @@ namespace ZENMETIX.Toolbox.Server
         public void Start()
         {
             mNamedPipeClient__ = new NamedPipeClient("QualaToBMSPlatformPipe");
-            System.Threading.Tasks.Task.Factory.StartNew((PingServer), System.Threading.Tasks.TaskCreationOptions.LongRunning, mCancellationTokenSource__.Token);
+            System.Threading.Tasks.Task.Factory.StartNew(PingServer, null, mCancellationTokenSource__.Token, System.Threading.Tasks.TaskCreationOptions.LongRunning, System.Threading.Tasks.TaskScheduler.Default);
         }
 
         public void Stop()
@@ -45,13 +45,13 @@ namespace ZENMETIX.Toolbox.Server
                         {
                             ChangeState(lRequest.State);
                         }
-
-                        Thread.Sleep(1000);
                     }
                     catch (IOException)
                     {
                         ChangeState(false);
                     }
+
+                    Thread.Sleep(1000);
                 }
 
             }
@@ -59,6 +59,9 @@ namespace ZENMETIX.Toolbox.Server
 
         private void ChangeState(bool state)
         {
+            if (state == mState__)
+                return;
+
             mState__ = state;
 
             OnStateChanged(new ServerConnectionStateEventArgs(mState__));

@@ -63,7 +63,8 @@ namespace ZENMETIX.Toolbox.Tasks
                 {
                     List<TK> list = new List<TK>();
                     long now = DateTime.Now.Ticks;
-                    foreach (var t in mTasks_)
+                    // A copy, as a task's action may add or remove tasks
+                    foreach (var t in new List<KeyValuePair<TK, ScheduledTask>>(mTasks_))
                     {
                         if (now > t.Value.WorkTime)
                         {

@@ -71,6 +71,9 @@ namespace ZENMETIX.Toolbox.Threading
                 // Nombre de Treads
                 MaxThreads = maxThreads;
 
+                // New threads only join the open slots of a running pool
+                mStopped_ = false;
+
                 while (mThreadSlots_.Count < MaxThreads)
                 {
                     var wt = (new WorkThread()).Init(this);
@@ -102,7 +105,6 @@ namespace ZENMETIX.Toolbox.Threading
                     mQueueMonitorManager_.Start();
                 }
 
-                mStopped_ = false;
                 mInit_ = true;
             }
 
@@ -251,6 +253,13 @@ namespace ZENMETIX.Toolbox.Threading
                         {
                             LogDebug($"ThreadPool->Stop() Can't Abort thread. Exception: {ex}");
                         }
+                    }
+
+                    // Stopped threads take no more work; Init creates new ones
+                    lock (mLockObj_)
+                    {
+                        mThreadSlots_.Clear();
+                        mOpenThreadSlots_.Clear();
                     }
                 }
                 catch (Exception ex)

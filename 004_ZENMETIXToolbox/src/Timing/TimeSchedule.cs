@@ -43,7 +43,7 @@ namespace ZENMETIX.Toolbox.Timing
 
         public bool IndicateEvent()
         {
-            if (mActualEventTime_ < DateTime.Now)
+            if (Active && mActualEventTime_ < DateTime.Now)
             {
                 if (AutoNextEvent)
                 {
@@ -56,7 +56,10 @@ namespace ZENMETIX.Toolbox.Timing
 
         protected void GenerateNextEvent()
         {
-            mActualEventTime_ = mActualEventTime_.AddDays(1);
+            do
+            {
+                mActualEventTime_ = mActualEventTime_.AddDays(1);
+            } while (mActualEventTime_ < DateTime.Now);
         }
 
         protected void CreateFirstEvent()

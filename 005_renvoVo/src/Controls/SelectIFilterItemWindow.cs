@@ -79,13 +79,18 @@ namespace renvoVo.Controls
                     return;
                 }
 
-                // The task reads mFilter__ when it runs. Both sides are lower-cased, so the filter
+                // The task keeps its own filter, waits for the list to load and drops its result
+                // when a newer filter has been set. Both sides are lower-cased, so the filter
                 // "Ab" keeps "cAB" and "xaby" but drops "ba".
+                var filter = value;
                 Task s = new Task(() =>
                 {
-                    Values = ListToObservable(
-                        mValues__.Where(a => a.ToLower().Contains(mFilter__.ToLower()))
+                    var values = ListToObservable(
+                        mLoadStrings__.Result.Where(a => a.ToLower().Contains(filter.ToLower()))
                             .ToList());
+                    if (filter != mFilter__)
+                        return;
+                    Values = values;
 
                     OnPropertyChanged();
                 });

@@ -47,7 +47,8 @@ namespace ZENMETIX.Toolbox.BMS.Items
 
         public static string GetParent(string itemId)
         {
-            return itemId.Remove(itemId.LastIndexOf("\\", StringComparison.InvariantCulture));
+            var pos = itemId.LastIndexOf("\\", StringComparison.InvariantCulture);
+            return pos < 0 ? string.Empty : itemId.Remove(pos);
         }
 
         public static string GetName(string itemId)

@@ -10,7 +10,7 @@ namespace ZENMETIX.Toolbox.BMS.Types
         {
             if (self == typeof(bool)) return ZenmetixPropertiesDefinition.EnumPropertyType.ZENMETIX_PROP_DT_BOOL;
             if (self == typeof(byte)) return ZenmetixPropertiesDefinition.EnumPropertyType.ZENMETIX_PROP_DT_BYTE;
-            if (self == typeof(SByte) || self == typeof(Int32) || self == typeof(UInt32) || self == typeof(UInt16) || self == typeof(Int16) ||
+            if (self == typeof(SByte) || self == typeof(Int32) || self == typeof(UInt16) || self == typeof(Int16) ||
                 self == typeof(int)) return ZenmetixPropertiesDefinition.EnumPropertyType.ZENMETIX_PROP_DT_INTEGER;
             if (self == typeof(Int64)) return ZenmetixPropertiesDefinition.EnumPropertyType.ZENMETIX_PROP_DT_WID;
             if (self == typeof(UInt32)) return ZenmetixPropertiesDefinition.EnumPropertyType.ZENMETIX_PROP_DT_COLOR;

@@ -85,6 +85,13 @@ namespace ZENMETIX.Toolbox.Communication.Pipes
                             lNamedPipeServerStream.BeginWaitForConnection(NamedPipeConnectionOpened, lNamedPipeServerStream);
                             break;
                         }
+                        catch (Exception e) when (!(e is ObjectDisposedException))
+                        {
+                            LogError($"Error during listening on named pipe: {e}");
+                            lNamedPipeServerStream.Disconnect();
+                            lNamedPipeServerStream.BeginWaitForConnection(NamedPipeConnectionOpened, lNamedPipeServerStream);
+                            break;
+                        }
                     }
                 }
                 catch (ObjectDisposedException)

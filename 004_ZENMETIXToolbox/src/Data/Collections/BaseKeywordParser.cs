@@ -84,8 +84,8 @@ namespace ZENMETIX.Toolbox.Data.Collections {
                             // add section
                             retValue.Add(new MutableKeyValue<string, string>(null, inData.Substring(0, pos)));
                         }
-                        // The start key is cut off here and only reappears in the output if an end
-                        // key follows.
+                        // The start key is cut off here and reappears in the output as part of the
+                        // keyword, or as plain text if no end key follows.
                         inData = inData.Substring(pos + startLength);
 
                         sepFound = true;
@@ -110,8 +110,8 @@ namespace ZENMETIX.Toolbox.Data.Collections {
                         sepFound = false;
                     } else {
                         // add until end
-                        retValue.Add(new MutableKeyValue<string, string>(null, inData));
-                        // An unterminated keyword has now been stored as plain text without its
+                        retValue.Add(new MutableKeyValue<string, string>(null, startKey + inData));
+                        // An unterminated keyword has now been stored as plain text with its
                         // start key, and clearing inData ends the loop.
                         inData = null;
                     }

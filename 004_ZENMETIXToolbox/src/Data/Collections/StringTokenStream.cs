@@ -153,13 +153,13 @@ namespace ZENMETIX.Toolbox.Data.Collections {
         /// <returns>true in case the operation was successful, false otherwise</returns>
         public bool Process(GenericDelegate<StringToken, StringToken> worker) {
             foreach (var strToken in mTokens_) {
-                // The worker is called once per token, in order. The token it returns then
-                // receives the Value and IsSeperator of the token passed in, so returning the same
-                // token leaves both unchanged and returning another token copies them onto it. A
+                // The worker is called once per token, in order. The token passed in then
+                // receives the Value and IsSeperator of the token it returns, so returning the same
+                // token leaves both unchanged and returning another token copies them from it. A
                 // null return throws NullReferenceException.
                 var newTokenData = worker(strToken);
-                newTokenData.Value = strToken.Value;
-                newTokenData.IsSeperator = strToken.IsSeperator;
+                strToken.Value = newTokenData.Value;
+                strToken.IsSeperator = newTokenData.IsSeperator;
             }
             return true;
         }

@@ -255,7 +255,7 @@ namespace ZENMETIX.Toolbox.Data.Conversion
             if (stringVal == null)
                 return null;
 
-            return Encoding.Default.GetBytes(stringVal);
+            return Encoding.UTF8.GetBytes(stringVal);
         }
 
         private static object ByteArrayToString(object inBytes, Type tgtType)
@@ -519,6 +519,8 @@ namespace ZENMETIX.Toolbox.Data.Conversion
                 {
                     CultureInfo conversionCulture = culture;
                     object refSelf = self;
+                    if (self == null)
+                        return defaultValue;
                     Type selfType = self.GetType();
                     if (selfType == tgtType)
                         return self;
@@ -561,7 +563,7 @@ namespace ZENMETIX.Toolbox.Data.Conversion
 
                                 return SysEnum.Parse(tgtType, (string)refSelf, true);
                             }
-                            return System.Convert.ChangeType(refSelf, typeof(int), conversionCulture);
+                            return SysEnum.ToObject(tgtType, System.Convert.ChangeType(refSelf, SysEnum.GetUnderlyingType(tgtType), conversionCulture));
                         }
                         try
                         {
@@ -573,7 +575,7 @@ namespace ZENMETIX.Toolbox.Data.Conversion
 
                                 return SysEnum.Parse(tgtType, (string)refSelf, true);
                             }
-                            return System.Convert.ChangeType(refSelf, typeof(int), conversionCulture);
+                            return SysEnum.ToObject(tgtType, System.Convert.ChangeType(refSelf, SysEnum.GetUnderlyingType(tgtType), conversionCulture));
                         }
                         catch (Exception)
                         {

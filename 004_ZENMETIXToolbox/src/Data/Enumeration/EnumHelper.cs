@@ -22,14 +22,13 @@ namespace ZENMETIX.Toolbox.Data.Enumeration {
         /// <returns>Description of the enum defined by the Description attribute</returns>
         /// <remarks>if no description is found the value is returned as is</remarks>
         public static string GetEnumDescription(Enum enumValue) {
-            // The field is looked up by the name ToString produces, so the value must be exactly
-            // one named member. For a combined flags value or an undefined number, that text is no
-            // field name, GetField returns null, and the call throws NullReferenceException.
+            // The field is looked up by the name ToString produces. For a combined flags value or
+            // an undefined number, that text is no field name, so the text itself is returned.
             string str = enumValue.ToString();
-            var objs = enumValue.GetType().GetField(str).GetCustomAttributes(typeof(DescriptionAttribute), false);
+            var objs = enumValue.GetType().GetField(str)?.GetCustomAttributes(typeof(DescriptionAttribute), false);
             // Only the first DescriptionAttribute is used, and inherited attributes are not
             // searched.
-            if (objs.Length > 0) {
+            if (objs?.Length > 0) {
                 return ((DescriptionAttribute) objs[0]).Description;
             }
 

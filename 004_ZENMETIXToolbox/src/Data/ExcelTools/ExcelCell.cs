@@ -35,7 +35,7 @@ namespace ZENMETIX.Toolbox.Data.ExcelTools
         /// </summary>
         public string StringValue
         {
-            get { return Value.ToString(); }
+            get { return Value?.ToString(); }
             set { Value = value; }
         }
     }

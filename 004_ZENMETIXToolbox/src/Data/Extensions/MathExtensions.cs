@@ -60,12 +60,12 @@ namespace ZENMETIX.Toolbox.Data.Extensions
         public static T SetBit<T>(this T self, bool setBit, ushort bitOffset) where T : IConvertible
         {
             var res = Converter.ConvertTo<ulong>(self);
-            var v   = setBit ? 1ul : 0ul;
+            var v   = 1ul;
 
             // A shift on a ulong uses only the low six bits of the count, so an offset of 64 acts
             // like 0.
             v <<= bitOffset;
-            res |= v;
+            res = setBit ? res | v : res & ~v;
 
             return Converter.ConvertTo<T>(res);
         }

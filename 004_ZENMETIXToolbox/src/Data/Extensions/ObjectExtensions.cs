@@ -118,9 +118,10 @@ namespace ZENMETIX.Toolbox.Data.Extensions
                return true;
             }
 
-            if (blocklist.Contains(source))
+            var blockIndex = new List<object>(blocklist).FindIndex(blocked => ReferenceEquals(blocked, source));
+            if (blockIndex >= 0)
             {
-               target = blockDataList[blocklist.IndexOf(source)];
+               target = blockDataList[blockIndex];
                return true;
             }
 

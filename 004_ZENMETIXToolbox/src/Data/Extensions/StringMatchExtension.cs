@@ -82,7 +82,7 @@ namespace ZENMETIX.Toolbox.Data.Extensions {
             // match is "abc" and the result is true, against "abcd" the match is still "abc" and
             // the result is false.
             var match = testPattern.Match(valueToTest);
-            return valueToTest == match.Value;
+            return match.Success && valueToTest == match.Value;
         }
 
         /// <summary>
@@ -123,11 +123,10 @@ namespace ZENMETIX.Toolbox.Data.Extensions {
             // Comparing lengths is enough: the match starts somewhere inside valueToTest and
             // cannot run past its end, so equal length means it starts at index 0 and spans
             // everything. Pattern "b" against "ab" matches "b" at index 1 and fails. An
-            // unsuccessful match has an empty Value, so in that case only an empty valueToTest
-            // passes.
+            // unsuccessful match fails even for an empty valueToTest.
             var match = regex.Match(valueToTest);
 
-            return valueToTest.Length == match.Value.Length;
+            return match.Success && valueToTest.Length == match.Value.Length;
         }
 
         /// <summary>

@@ -144,7 +144,7 @@ namespace ZENMETIX.Toolbox.Data.Storage
 
         public void DeleteChilds(IDataStoreObject<TID> obj, bool removeLinks, bool recursive)
         {
-            List<DataStoreLink<TID>> links = GetLinksForSource(obj.Id);
+            List<DataStoreLink<TID>> links = new List<DataStoreLink<TID>>(GetLinksForSource(obj.Id));
             links.ForEach(p => _DeleteObjectForNodeId(p.Target, removeLinks, recursive));
         }
         public void DeleteObject(IDataStoreObject<TID> obj, bool removeLinks, bool recursive)
@@ -166,12 +166,14 @@ namespace ZENMETIX.Toolbox.Data.Storage
 
         protected void _DeleteObjectForNodeId(TID objId, bool removeLinks, bool recursive)
         {
-            if (recursive)
-                GetLinksForSource(objId).ForEach(p => _DeleteObjectForNodeId(p.Target, true, true));
+            // The links go before the recursion, so a cycle leads back to an object without links
+            var links = GetLinksForSource(objId);
             mObjects_.Remove(objId);
             removeLinks = recursive || removeLinks;
             if (removeLinks)
                 DeleteLinksForObjectWithNodeId(objId);
+            if (recursive)
+                links.ForEach(p => _DeleteObjectForNodeId(p.Target, true, true));
         }
 
         #endregion Basic Datastore Member
@@ -250,9 +252,9 @@ namespace ZENMETIX.Toolbox.Data.Storage
 
         protected void DeleteLinksForObjectWithNodeId(TID objId)
         {
-            GetLinksForSource(objId).ForEach(p => mLinks_.Remove(p.Id));
+            GetLinksForSource(objId).ForEach(p => { mLinks_.Remove(p.Id); GetLinksForTarget(p.Target).Remove(p); });
             mLinksSourceId_.Remove(objId);
-            GetLinksForTarget(objId).ForEach(p => mLinks_.Remove(p.Id));
+            GetLinksForTarget(objId).ForEach(p => { mLinks_.Remove(p.Id); GetLinksForSource(p.Source).Remove(p); });
             mLinksTargetId_.Remove(objId);
         }
 

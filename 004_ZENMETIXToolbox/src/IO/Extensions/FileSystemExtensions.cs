@@ -231,7 +231,7 @@ namespace ZENMETIX.Toolbox.IO.Extensions
                                                    DirecorySeparator separator,
                                                    bool ignoreFileName)
         {
-            String inSpace = ignoreFileName ? self.GetFileDirectory(separator) : self;
+            String inSpace = ignoreFileName ? self.GetFileDirectory(separator) ?? String.Empty : self;
 
             List<String> pathElements = new List<string>();
             List<String> stringList = new List<String> { inSpace };

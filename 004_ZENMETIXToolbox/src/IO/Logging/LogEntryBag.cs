@@ -72,7 +72,7 @@ namespace ZENMETIX.Toolbox.IO.Logging
                 rBag = kvp.Value.Value;
             }
 
-            return rBag ?? DetailBag;
+            return rBag;
         }
     }
 

@@ -37,7 +37,7 @@ namespace ZENMETIX.Toolbox.OS.Console
                 UseShellExecute = false
             };
 
-            System.Diagnostics.Process p = new System.Diagnostics.Process() { StartInfo = psi };
+            using System.Diagnostics.Process p = new System.Diagnostics.Process() { StartInfo = psi };
 
             p.Start();
 
@@ -60,6 +60,7 @@ namespace ZENMETIX.Toolbox.OS.Console
             System.Diagnostics.Process p = new System.Diagnostics.Process() { StartInfo = psi };
 
             p.Start();
+            p.BeginOutputReadLine();
         }
 
         public static ProcessResponse Execute(string file, string parameters)
@@ -71,7 +72,7 @@ namespace ZENMETIX.Toolbox.OS.Console
                 UseShellExecute = false
             };
 
-            System.Diagnostics.Process p = new System.Diagnostics.Process() { StartInfo = psi };
+            using System.Diagnostics.Process p = new System.Diagnostics.Process() { StartInfo = psi };
 
             p.Start();
 

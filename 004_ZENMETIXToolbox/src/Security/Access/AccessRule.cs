@@ -42,7 +42,7 @@ namespace ZENMETIX.Toolbox.Security.Access
             {
                 return false;
             }
-            return element.IsNullOrEmpty() || TrueSigns.Contains(element);
+            return TrueSigns.Contains(element);
         }
     }
 

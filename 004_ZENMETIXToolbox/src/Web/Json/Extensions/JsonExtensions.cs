@@ -14,7 +14,7 @@ namespace ZENMETIX.Toolbox.Web.Json.Extensions
         {
             return invalue == null
                 ? "null"
-                : new StringBuilder("\"").Append(invalue).Append("\"").ToString();
+                : Newtonsoft.Json.JsonConvert.ToString(invalue);
         }
 
         public static string CreateJSDateObject(this DateTime self)
