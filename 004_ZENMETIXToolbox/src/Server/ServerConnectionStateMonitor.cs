@@ -41,7 +41,7 @@ namespace ZENMETIX.Toolbox.Server
                         {
                             ChangeState(false);
                         }
-                        else if (lRequest.State != mState__)
+                        else
                         {
                             ChangeState(lRequest.State);
                         }

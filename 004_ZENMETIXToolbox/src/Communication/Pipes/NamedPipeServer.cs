@@ -79,15 +79,11 @@ namespace ZENMETIX.Toolbox.Communication.Pipes
                             lWriter.WriteLine(lResponse);
                             lWriter.Flush();
                         }
-                        catch (IOException)
-                        {
-                            lNamedPipeServerStream.Disconnect();
-                            lNamedPipeServerStream.BeginWaitForConnection(NamedPipeConnectionOpened, lNamedPipeServerStream);
-                            break;
-                        }
                         catch (Exception e) when (!(e is ObjectDisposedException))
                         {
-                            LogError($"Error during listening on named pipe: {e}");
+                            // A client that went away ends in an IOException; other errors are logged
+                            if (!(e is IOException))
+                                LogError($"Error during listening on named pipe: {e}");
                             lNamedPipeServerStream.Disconnect();
                             lNamedPipeServerStream.BeginWaitForConnection(NamedPipeConnectionOpened, lNamedPipeServerStream);
                             break;

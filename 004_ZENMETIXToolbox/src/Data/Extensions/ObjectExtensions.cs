@@ -99,7 +99,7 @@ namespace ZENMETIX.Toolbox.Data.Extensions
          return target;
       }
 
-      private static bool InternalDeepClone(object source, out object target, IList<object> blocklist, IList<object> blockDataList)
+      private static bool InternalDeepClone(object source, out object target, List<object> blocklist, IList<object> blockDataList)
       {
          target = null;
          if (source == null)
@@ -118,7 +118,7 @@ namespace ZENMETIX.Toolbox.Data.Extensions
                return true;
             }
 
-            var blockIndex = new List<object>(blocklist).FindIndex(blocked => ReferenceEquals(blocked, source));
+            var blockIndex = blocklist.FindIndex(blocked => ReferenceEquals(blocked, source));
             if (blockIndex >= 0)
             {
                target = blockDataList[blockIndex];
