@@ -40,21 +40,20 @@ namespace Zenmetix.Bms.Platform.WorkspaceConverter.Pages
 
 		public Boolean SaveFile(string path)
 		{
-			using (var saveFileDialog1 = new System.Windows.Forms.SaveFileDialog())
+			using (var saveFileDialog = new System.Windows.Forms.SaveFileDialog())
 			{
-				saveFileDialog1.Filter = "Core Server Workspace |*.sew4";
-				saveFileDialog1.Title = "Save Exported Workspace";
+				saveFileDialog.Filter = "Core Server Workspace |*.sew4";
+				saveFileDialog.Title = "Save Exported Workspace";
 				var canceled = false;
 				while (!canceled)
 				{
-					System.IO.FileStream fileStream;
-					var result = saveFileDialog1.ShowDialog();
-					switch (result)
+					Stream fileStream;
+					switch (saveFileDialog.ShowDialog())
 					{
 						case System.Windows.Forms.DialogResult.OK:
 							try
 							{
-								fileStream = (System.IO.FileStream)saveFileDialog1.OpenFile();
+								fileStream = saveFileDialog.OpenFile();
 							}
 							catch (Exception ex)
 							{
@@ -62,7 +61,7 @@ namespace Zenmetix.Bms.Platform.WorkspaceConverter.Pages
 								continue;
 							}
 
-							if (saveFileDialog1.FileName != "")
+							if (saveFileDialog.FileName != "")
 							{
                                 using (fileStream)
                                 using (var file = File.OpenRead(path))

@@ -52,7 +52,7 @@ namespace Zenmetix.Bms.Platform.WorkspaceConverter.Dialogs.VoyageDialog
 
 		protected virtual void OnPropertyChanged([CallerMemberName] String propertyName = null)
 		{
-			PropertyChanged?.Invoke(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+			PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
 		}
 	}
 }
