@@ -67,8 +67,7 @@ namespace ConfigImport.Attributes {
             try {
                 if (type == null) { return null; }
                 if (string.IsNullOrEmpty(name)) { return null; }
-                var temp = type.GetMethod(name);
-                return Delegate.CreateDelegate(delegateType, temp);
+                return Delegate.CreateDelegate(delegateType, type.GetMethod(name));
             } catch (Exception) {
                 return null;
             }

@@ -34,8 +34,7 @@ namespace ConfigImport.Attributes {
         }
         public bool Evaluate(object data) {
             if (data is string) {
-                var Res = EvaluateString(data as string);
-                return Res;
+                return EvaluateString(data as string);
             } else {
                 switch (ConfigConditon) {
                 case ConfigConditonMethod.HasData:
