@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -27,8 +29,8 @@ namespace Zenmetix.Bms.Platform.WorkspaceConverter.ViewModel
         private bool mIsValidWorkSpace__;
         private int mProcessedFiles__;
         private string mSelectedWorkspace__;
-        private System.Collections.Generic.IList<string> mWorkspaces__;
-        private readonly System.Collections.Generic.IList<string> mBmsWorkspaces__;
+        private IList<string> mWorkspaces__;
+        private readonly IList<string> mBmsWorkspaces__;
         private int mFileCount__ = 1;
 
         public WorkspaceConverterViewModel(IWorkspaceConverterView view, IMainView mainView) : base(view)
@@ -43,7 +45,7 @@ namespace Zenmetix.Bms.Platform.WorkspaceConverter.ViewModel
 
             mBmsInfoProvider__ = new BmsInfoProvider(ServerRegistrySettings.BmsServerType.Bms2);
             IsBmsServerInstalled = Directory.Exists(mBmsInfoProvider__.GetWorkspacesDirectory());
-            mBmsWorkspaces__ = IsBmsServerInstalled ? mBmsInfoProvider__.GetWorkspaces(true) : new System.Collections.Generic.List<string>();
+            mBmsWorkspaces__ = IsBmsServerInstalled ? mBmsInfoProvider__.GetWorkspaces(true) : new List<string>();
             Workspaces = mBmsWorkspaces__;
         }
 
@@ -80,12 +82,12 @@ namespace Zenmetix.Bms.Platform.WorkspaceConverter.ViewModel
 
         public bool HasWorkspaces => Workspaces.Count > 1;
 
-        public System.Collections.Generic.IList<string> Workspaces
+        public IList<string> Workspaces
         {
             get => mWorkspaces__;
             private set
             {
-                mWorkspaces__ = new System.Collections.ObjectModel.ObservableCollection<string>(value);
+                mWorkspaces__ = new ObservableCollection<string>(value);
                 mWorkspaces__.Insert(0, "<Choose Folder ...>");
                 OnPropertyChanged();
             }

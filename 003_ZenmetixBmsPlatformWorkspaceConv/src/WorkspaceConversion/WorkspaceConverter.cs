@@ -50,14 +50,14 @@ namespace Zenmetix.Bms.Platform.WorkspaceConverter.ViewModel.WorkspaceConversion
 
         private readonly string mBmsPath__;
         private readonly string mTempDirectoryPath__;
-        private readonly string mTempExportFilePath_;
+        private readonly string mTempExportFilePath__;
         private readonly string mTempWorkspacePath__;
-        private readonly Func<(string Voyage, string Pin)> mVoyageServerCallback__;
+        private readonly Func<(string Password, string Pin)> mVoyageServerCallback__;
         private readonly string mWorkSpace__;
         private List<GatewayDefinition> _gatewayDefinitions;
 
         private IProgress<int> progress;
-        private (string Voyage, string Pin) voyageConfig;
+        private (string Password, string Pin) voyageConfig;
 
         public WorkspaceConverter(string bmsPath, string workSpace)
         {
@@ -68,7 +68,7 @@ namespace Zenmetix.Bms.Platform.WorkspaceConverter.ViewModel.WorkspaceConversion
 
             mTempDirectoryPath__ = Path.Combine(Path.GetTempPath(), cTempDirectoryName__);
             mTempWorkspacePath__ = Path.Combine(mTempDirectoryPath__, mWorkSpace__.ToUpper());
-            mTempExportFilePath_ = Path.Combine(mTempDirectoryPath__, mWorkSpace__ + ".sew4");
+            mTempExportFilePath__ = Path.Combine(mTempDirectoryPath__, mWorkSpace__ + ".sew4");
 
             ProcessedFiles = 0;
             FileCount = 0;
@@ -87,7 +87,7 @@ namespace Zenmetix.Bms.Platform.WorkspaceConverter.ViewModel.WorkspaceConversion
 
         public event EventHandler<string> ConversionMessage;
 
-        public async Task ConvertAsync((string Voyage, string Pin) voyageConfig, IProgress<int> progressIndicator = null)
+        public async Task ConvertAsync((string Password, string Pin) voyageConfig, IProgress<int> progressIndicator = null)
         {
             _logger.WriteLog(new LogEntryBag(LogLevel.Debug, "# STARTING conversion on " + mWorkSpace__ + " #"));
             this.voyageConfig = voyageConfig;
@@ -98,9 +98,9 @@ namespace Zenmetix.Bms.Platform.WorkspaceConverter.ViewModel.WorkspaceConversion
             {
                 Directory.Delete(mTempWorkspacePath__, true);
             }
-            if (File.Exists(mTempExportFilePath_))
+            if (File.Exists(mTempExportFilePath__))
             {
-                File.Delete(mTempExportFilePath_);
+                File.Delete(mTempExportFilePath__);
             }
             Directory.CreateDirectory(mTempWorkspacePath__);
 
@@ -118,9 +118,9 @@ namespace Zenmetix.Bms.Platform.WorkspaceConverter.ViewModel.WorkspaceConversion
 
         public string CreateZipFile()
         {
-            ZipFile.CreateFromDirectory(mTempWorkspacePath__, mTempExportFilePath_, CompressionLevel.Fastest, includeBaseDirectory: false);
+            ZipFile.CreateFromDirectory(mTempWorkspacePath__, mTempExportFilePath__, CompressionLevel.Fastest, includeBaseDirectory: false);
 
-            return Path.Combine(mTempDirectoryPath__, mTempExportFilePath_);
+            return mTempExportFilePath__;
         }
 
         private void ParseGatewayDefinitions()
@@ -498,7 +498,7 @@ namespace Zenmetix.Bms.Platform.WorkspaceConverter.ViewModel.WorkspaceConversion
             {
                 lines.Remove(lines.FirstOrDefault(line => line.Trim().StartsWith("VNET.NetworkPortNumber")));
                 lines.Remove(lines.FirstOrDefault(line => line.Trim().StartsWith("VNET.WebServerPort")));
-                lines.Add("VNET.Password:" + voyageConfig.Voyage);
+                lines.Add("VNET.Password:" + voyageConfig.Password);
                 lines.Add("VNET.PIN:" + voyageConfig.Pin);
                 WriteAllLines(file, configurationDirectory: ConfigDirectory.ConfigFiles, lines);
             }
@@ -573,17 +573,17 @@ namespace Zenmetix.Bms.Platform.WorkspaceConverter.ViewModel.WorkspaceConversion
 
         public static string ReplaceKnxPathMultiple(this string line, IEnumerable<GatewayDefinition> gatewayDefinitions, IEnumerable<int> fields)
         {
-            var lines = line.Split(";");
+            var lineParts = line.Split(";");
             foreach (var field in fields)
             {
-                lines[field] = lines[field].ReplaceKnxPathMultiple(gatewayDefinitions);
+                lineParts[field] = lineParts[field].ReplaceKnxPathMultiple(gatewayDefinitions);
             }
 
             var stringBuilder = new StringBuilder();
-            for (var i = 0; i < lines.Length; i++)
+            for (var i = 0; i < lineParts.Length; i++)
             {
-                stringBuilder.Append(lines[i]);
-                if (i != lines.Length - 1) { stringBuilder.Append(";"); }
+                stringBuilder.Append(lineParts[i]);
+                if (i != lineParts.Length - 1) { stringBuilder.Append(";"); }
             }
 
             return stringBuilder.ToString();
