@@ -59,12 +59,12 @@ namespace renvoVo
 
         protected override MainViewModel CreateViewModel()
         {
-            var ret = new MainViewModel(this, mPageTitle__, mPageTitleAlreadyTranslated__)
+            var viewModel = new MainViewModel(this, mPageTitle__, mPageTitleAlreadyTranslated__)
             {
                 ToLoginVisible = DefaultToLoginVisible
             };
-            DataContext = ret;
-            return ret;
+            DataContext = viewModel;
+            return viewModel;
         }
 
         public void Navigate<T>() where T : IView

@@ -45,7 +45,7 @@ namespace renvoVo
             MainView = mainView;
         }
 
-        private async void ZenmetixPage_Loaded(object sender, RoutedEventArgs e)
+        private void ZenmetixPage_Loaded(object sender, RoutedEventArgs e)
         {
             ViewLoaded?.Invoke(this,e);
             

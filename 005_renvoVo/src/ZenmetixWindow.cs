@@ -50,11 +50,11 @@ namespace renvoVo
 
         public string ShowDirectorySelectorDialog(string initPath)
         {
-            var fb = new FolderBrowserDialog();
-            fb.SelectedPath = initPath;
-            if (fb.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+            var folderBrowserDialog = new FolderBrowserDialog();
+            folderBrowserDialog.SelectedPath = initPath;
+            if (folderBrowserDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
-                return fb.SelectedPath;
+                return folderBrowserDialog.SelectedPath;
             }
 
             return null;

@@ -1,10 +1,10 @@
 /*
  * Shows a list of strings that is loaded in the background, lets the user narrow it by typed text,
  * and keeps the clicked entry in SelectedValue. The constructor takes the load task, and the
- * Loaded handler awaits it, storing the full list in mValues__ and showing it through Values.
+ * Loaded handler awaits it, storing the full list in mAllValues__ and showing it through Values.
  * Filter text reaches the Filter property only on Enter or on clear, because the XAML binding is
  * Explicit. A non-empty filter swaps Values for a filtered copy built on a background task, while
- * an empty one restores mValues__. OK and double-click only close the window; the selection is
+ * an empty one restores mAllValues__. OK and double-click only close the window; the selection is
  * already bound into SelectedValue.
  */
 using System;
@@ -32,14 +32,14 @@ namespace renvoVo.Controls
         /// The full unfiltered list, which stays null until the load task has completed in the
         /// Loaded handler.
         /// </summary>
-        private ObservableCollection<string> mValues__;
+        private ObservableCollection<string> mAllValues__;
 
         private string mFilter__;
 
         /// <summary>
-        /// Backing field of Values; it holds either mValues__ itself or a filtered copy of it.
+        /// Backing field of Values; it holds either mAllValues__ itself or a filtered copy of it.
         /// </summary>
-        private ObservableCollection<string> mValues1__;
+        private ObservableCollection<string> mValues__;
         /// <summary>
         /// Supplied by the caller and awaited once, when the window first loads.
         /// </summary>
@@ -47,13 +47,13 @@ namespace renvoVo.Controls
 
         public ObservableCollection<string> Values
         {
-            get => mValues1__;
+            get => mValues__;
             private set
             {
                 // Setting the same collection again raises no change notification.
-                if (Equals(value, mValues1__))
+                if (Equals(value, mValues__))
                     return;
-                mValues1__ = value;
+                mValues__ = value;
                 OnPropertyChanged();
             }
         }
@@ -72,7 +72,7 @@ namespace renvoVo.Controls
                 // An empty filter shows the full list again without starting a task.
                 if (value == string.Empty)
                 {
-                    Values = mValues__;
+                    Values = mAllValues__;
                     // The caller name makes this notify "Filter".
                     OnPropertyChanged();
 
@@ -83,7 +83,7 @@ namespace renvoVo.Controls
                 // when a newer filter has been set. Both sides are lower-cased, so the filter
                 // "Ab" keeps "cAB" and "xaby" but drops "ba".
                 var filter = value;
-                Task s = new Task(() =>
+                Task filterTask = new Task(() =>
                 {
                     var values = ListToObservable(
                         mLoadStrings__.Result.Where(a => a.ToLower().Contains(filter.ToLower()))
@@ -94,18 +94,18 @@ namespace renvoVo.Controls
 
                     OnPropertyChanged();
                 });
-                s.Start();
+                filterTask.Start();
             }
         }
 
         #region INotifyPropertyChanged
 
-        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+        public event PropertyChangedEventHandler PropertyChanged;
 
         [NotifyPropertyChangedInvocator]
         protected virtual void OnPropertyChanged([CallerMemberName] string propertyName = null)
         {
-            PropertyChanged?.Invoke(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
         }
 
         #endregion
@@ -128,9 +128,8 @@ namespace renvoVo.Controls
         /// </summary>
         private async void SelectIFilterItemWindow_Loaded(object sender, RoutedEventArgs e)
         {
-            IList<string> r = await mLoadStrings__;
-            mValues__ = ListToObservable(r);
-            Values = mValues__;
+            mAllValues__ = ListToObservable(await mLoadStrings__);
+            Values = mAllValues__;
             Loaded -= SelectIFilterItemWindow_Loaded;
             IsBusy.IsActive = false;
         }
@@ -139,18 +138,18 @@ namespace renvoVo.Controls
 
         /// <summary>
         /// Makes the window its own DataContext so the XAML bindings resolve against its
-        /// properties. At this point mValues__ is still null.
+        /// properties. At this point mAllValues__ is still null.
         /// </summary>
         public override void BeginInit()
         {
-            Values = mValues__;
+            Values = mAllValues__;
             this.DataContext = this;
             base.BeginInit();
         }
 
-        private ObservableCollection<T> ListToObservable<T>(IList<T> t)
+        private ObservableCollection<T> ListToObservable<T>(IList<T> list)
         {
-            return new ObservableCollection<T>(t);
+            return new ObservableCollection<T>(list);
         }
 
         /// <summary>
@@ -159,7 +158,7 @@ namespace renvoVo.Controls
         /// </summary>
         private void ClearCommandAction(object e)
         {
-            Filter = System.String.Empty;
+            Filter = string.Empty;
             filterTextBox.GetBindingExpression(System.Windows.Controls.TextBox.TextProperty)?.UpdateSource();
         }
 

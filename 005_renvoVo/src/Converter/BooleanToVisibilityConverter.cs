@@ -31,9 +31,8 @@ namespace renvoVo.Converter
 
     public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
     {
-      if (value is Visibility)
+      if (value is Visibility val)
       {
-        var val = (Visibility)value;
         // Any Visibility other than TrueConstant maps to false; with the defaults, Hidden gives
         // false.
         return val == TrueConstant;
