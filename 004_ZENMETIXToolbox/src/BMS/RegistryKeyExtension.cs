@@ -41,11 +41,11 @@ namespace ZENMETIX.Toolbox.BMS
             if (pathName.EndsWith(@"\"))
                 pathName = pathName.Substring(0, pathName.Length - 1);
 
-            using (var sKey = self.OpenSubKey(pathName))
+            using (var subKey = self.OpenSubKey(pathName))
             {
-                return sKey == null
+                return subKey == null
                     ? default(T)
-                    : sKey.GetValue(valName, default(T)).ConvertTo<T>();
+                    : subKey.GetValue(valName, default(T)).ConvertTo<T>();
             }
         }
         #endregion

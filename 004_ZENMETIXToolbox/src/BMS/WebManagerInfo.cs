@@ -86,11 +86,10 @@ namespace ZENMETIX.Toolbox.BMS
                 if (File.Exists(configFilePath))
                 {
                     var reader = new XmlConfigReaderWriter<ServiceConfig>(configFilePath);
-                    var configReader = reader.ReadVerbose();
-                    if (configReader.Success)
+                    var readResult = reader.ReadVerbose();
+                    if (readResult.Success)
                     {
-                        var configServiceRead = configReader.Result;
-                        serviceConfig = serviceConfig.Merge(configServiceRead);
+                        serviceConfig = serviceConfig.Merge(readResult.Result);
                     }
                 }
                 var constants = serviceConfig.Constants.ToDictionary(key => key.Name, value => value.Value);

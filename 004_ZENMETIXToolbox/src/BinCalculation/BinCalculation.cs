@@ -105,9 +105,9 @@ namespace ZENMETIX.Toolbox.BinCalculation
 
                         if (timeIterator.Day > 15)
                         {
-                            var yaj = EndOfMonth(timeIterator.AddMonths(interval));
-                            yaj = yaj.AddDays(daysUntilEndOfMonth * -1);
-                            nextIterator = yaj.AddTicks(offsetTimeOfDay.Ticks);
+                            var monthEnd = EndOfMonth(timeIterator.AddMonths(interval));
+                            monthEnd = monthEnd.AddDays(daysUntilEndOfMonth * -1);
+                            nextIterator = monthEnd.AddTicks(offsetTimeOfDay.Ticks);
                         }
                         else
                             nextIterator = timeIterator.AddMonths(interval);

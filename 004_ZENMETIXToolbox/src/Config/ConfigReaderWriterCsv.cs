@@ -54,11 +54,7 @@ namespace ZENMETIX.Toolbox.Config
                     if (files.Length == 1)
                     {
                         ConfigReaderWriterCsv reader = new ConfigReaderWriterCsv(files[0], null);
-                        reader.LoadOnlyValid(() =>
-                                                   {
-                                                       Type t = currentType;
-                                                       return (object) Activator.CreateInstance(t);
-                                                   }, (object) type.Value);
+                        reader.LoadOnlyValid(() => Activator.CreateInstance(currentType), type.Value);
                     }
                 }
             }

@@ -21,30 +21,30 @@ namespace ZENMETIX.Toolbox.Config {
             var existingCommentDic = new Dictionary<string, T>();
 
             foreach (var importConfigObject in existing) {
-                var temp = importConfigObject as ConfigBase;
-                if (temp != null && temp.State == ConfigState.Comment) {
-                    if (!existingCommentDic.ContainsKey(temp.Comment)) {
-                        existingCommentDic.Add(temp.Comment, importConfigObject);
+                var configBase = importConfigObject as ConfigBase;
+                if (configBase != null && configBase.State == ConfigState.Comment) {
+                    if (!existingCommentDic.ContainsKey(configBase.Comment)) {
+                        existingCommentDic.Add(configBase.Comment, importConfigObject);
                     }
 
                 } else {
-                    string tmpStr = GetKeyString(importConfigObject, keyList);
-                    if (!existingDic.ContainsKey(tmpStr)) {
-                        existingDic.Add(tmpStr, importConfigObject);
+                    string key = GetKeyString(importConfigObject, keyList);
+                    if (!existingDic.ContainsKey(key)) {
+                        existingDic.Add(key, importConfigObject);
                     }
                 }
             }
             var importedRecords = new List<T>();
             foreach (var importConfigObject in importConfig) {
-                var temp = importConfigObject as ConfigBase;
-                if (temp != null && temp.State == ConfigState.Comment) {
-                    if (!existingCommentDic.ContainsKey(temp.Comment)) {
+                var configBase = importConfigObject as ConfigBase;
+                if (configBase != null && configBase.State == ConfigState.Comment) {
+                    if (!existingCommentDic.ContainsKey(configBase.Comment)) {
                         importedRecords.Add(importConfigObject);
                     }
                 } else {
-                    string tmpStr = GetKeyString(importConfigObject, keyList);
-                    if (existingDic.ContainsKey(tmpStr)) {
-                        SetImportValues(existingDic[tmpStr], importConfigObject);
+                    string key = GetKeyString(importConfigObject, keyList);
+                    if (existingDic.ContainsKey(key)) {
+                        SetImportValues(existingDic[key], importConfigObject);
                     } else {
                         importedRecords.Add(importConfigObject);
                     }
@@ -61,10 +61,10 @@ namespace ZENMETIX.Toolbox.Config {
             foreach (T item in importConfig) {
                 bool imported = false;
                 foreach (T compItem in existing) {
-                    var tmpC = compItem as ConfigBase;
-                    if (tmpC != null && tmpC.State == ConfigState.Comment) {
-                        var tmpI = item as ConfigBase;
-                        if (tmpI == null || tmpI.State != ConfigState.Comment || !tmpI.Comment.Equals(tmpC.Comment)) {
+                    var existingConfigBase = compItem as ConfigBase;
+                    if (existingConfigBase != null && existingConfigBase.State == ConfigState.Comment) {
+                        var importConfigBase = item as ConfigBase;
+                        if (importConfigBase == null || importConfigBase.State != ConfigState.Comment || !importConfigBase.Comment.Equals(existingConfigBase.Comment)) {
                             continue;
                         }
                         imported = true;
@@ -99,8 +99,8 @@ namespace ZENMETIX.Toolbox.Config {
         /// Überschreibt die Werte mit Import Information
         /// </summary>
         private static void SetImportValues(Object existing, Object import) {
-            IList<PropertyInfo> upDateList = GetPropertiesWithAttribute<ImportUpdateAttribute>(existing.GetType());
-            foreach (var updateProperty in upDateList) {
+            IList<PropertyInfo> updateList = GetPropertiesWithAttribute<ImportUpdateAttribute>(existing.GetType());
+            foreach (var updateProperty in updateList) {
                 object val = updateProperty.GetValue(import, null);
                 updateProperty.SetValue(existing, val, null);
             }

@@ -151,15 +151,15 @@ namespace ZENMETIX.Toolbox.KNX
                 bool first = true;
                 foreach (var info in infos)
                 {
-                    TypeInfoEnum themap;
-                    if (!Enum.TryParse(info, out themap) || !Enum.IsDefined(typeof (TypeInfoEnum), themap))
+                    TypeInfoEnum typeInfo;
+                    if (!Enum.TryParse(info, out typeInfo) || !Enum.IsDefined(typeof (TypeInfoEnum), typeInfo))
                     {
                         byte mapBy;
                         if (Byte.TryParse(info, out mapBy))
                         {
                             if (Enum.IsDefined(typeof (TypeInfoEnum), (int)mapBy))
                             {
-                                themap = (TypeInfoEnum) mapBy;
+                                typeInfo = (TypeInfoEnum) mapBy;
                             }
                             else
                             {
@@ -179,7 +179,7 @@ namespace ZENMETIX.Toolbox.KNX
                     }
 
                     first = false;
-                    mTypeInfo__ += themap;
+                    mTypeInfo__ += typeInfo;
                 }
             }
         }

@@ -57,13 +57,12 @@ namespace ZENMETIX.Toolbox.BMS.Types
             }
             public PropertyAccessHandler Parse( byte data )
             {
-                int a = data % 4;
-                int b = data >> 2;
-                int c = b % 4;
-                int e = System.Math.Min(a, c);
-                
-                    mAccessData_[EnumPropAccessContext.Admin] = ZENMETIX.Toolbox.Data.Conversion.Converter.ConvertTo<EnumPropAccess>(a);
-                    mAccessData_[EnumPropAccessContext.User] = ZENMETIX.Toolbox.Data.Conversion.Converter.ConvertTo<EnumPropAccess>(e);
+                int adminAccess = data % 4;
+                int userAccess = (data >> 2) % 4;
+                int effectiveUserAccess = System.Math.Min(adminAccess, userAccess);
+
+                mAccessData_[EnumPropAccessContext.Admin] = ZENMETIX.Toolbox.Data.Conversion.Converter.ConvertTo<EnumPropAccess>(adminAccess);
+                mAccessData_[EnumPropAccessContext.User] = ZENMETIX.Toolbox.Data.Conversion.Converter.ConvertTo<EnumPropAccess>(effectiveUserAccess);
                 return this;
             }
             public EnumPropAccess Access

@@ -4,7 +4,7 @@ using ZENMETIX.Toolbox.BMS.Items;
 
 namespace ZENMETIX.Toolbox.BMS.Types
 {
-    public static class ZenmeTixTypeExtensions
+    public static class ZenmetixTypeExtensions
     {
         public static ZenmetixPropertiesDefinition.EnumPropertyType GetEnumPropertyType(this Type self)
         {

@@ -29,9 +29,9 @@ namespace ZENMETIX.Toolbox.Communication.Pipes
             mWriter__.WriteLine(request);
             mWriter__.Flush();        
 
-            string JsonResponse = mReader__.ReadLine();
+            string jsonResponse = mReader__.ReadLine();
 
-            return JsonResponse != null ? JsonConvert.DeserializeObject<T>(JsonResponse) : default(T);
+            return jsonResponse != null ? JsonConvert.DeserializeObject<T>(jsonResponse) : default(T);
         }
     }
 }

@@ -37,10 +37,10 @@ namespace ZENMETIX.Toolbox.Config.Definition
 
             if (lineElems.Length > 3)
             {
-                ConfigDataType myStatus;
-                if (Enum.TryParse(lineElems[3].ToUpper(), out myStatus))
+                ConfigDataType dataType;
+                if (Enum.TryParse(lineElems[3].ToUpper(), out dataType))
                 {
-                    configData.DataType = myStatus;
+                    configData.DataType = dataType;
                 }
                 else
                 {

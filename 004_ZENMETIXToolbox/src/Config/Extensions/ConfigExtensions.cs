@@ -32,10 +32,10 @@ namespace ZENMETIX.Toolbox.Config.Extensions
 
         public static PropertyInfoObject GetConfigPropInfo(this object obj, string attributeKey)
         {
-            PropertyInfo[] idx = obj.GetType().GetProperties();
-            for (int j = 0; j < idx.Length; j++)
+            PropertyInfo[] properties = obj.GetType().GetProperties();
+            for (int j = 0; j < properties.Length; j++)
             {
-                PropertyInfo info = idx[j];
+                PropertyInfo info = properties[j];
                 ConfigAttribute[] objCa = info.GetCustomAttributes(typeof(ConfigAttribute), true) as ConfigAttribute[];
                 if (objCa != null && objCa.Length > 0)
                 {
@@ -62,10 +62,10 @@ namespace ZENMETIX.Toolbox.Config.Extensions
             var objType = obj.GetType();
             var dictionary = new SortedList<string, PropertyInfoObject>();
 
-            var idx = objType.GetProperties();
-            for (int j = 0; j < idx.Length; j++)
+            var properties = objType.GetProperties();
+            for (int j = 0; j < properties.Length; j++)
             {
-                var info = idx[j];
+                var info = properties[j];
                 var objCa = info.GetCustomAttributes(typeof(ConfigAttribute), true) as ConfigAttribute[];
                 if (objCa != null && objCa.Length > 0)
                 {
@@ -89,10 +89,10 @@ namespace ZENMETIX.Toolbox.Config.Extensions
             var objType = obj.GetType();
             var dictionary = new SortedList<string, FieldInfoObject>();
 
-            var idx = objType.GetFields(BindingFlags.NonPublic | BindingFlags.Instance);
-            for (int j = 0; j < idx.Length; j++)
+            var fields = objType.GetFields(BindingFlags.NonPublic | BindingFlags.Instance);
+            for (int j = 0; j < fields.Length; j++)
             {
-                var info = idx[j];
+                var info = fields[j];
                 var objCa = info.GetCustomAttributes(typeof(ConfigAttribute), true) as ConfigAttribute[];
                 if (objCa != null && objCa.Length > 0)
                 {
@@ -113,10 +113,10 @@ namespace ZENMETIX.Toolbox.Config.Extensions
 
         public static FieldInfoObject GetConfigFieldInfo(this object obj, string attributeKey)
         {
-            FieldInfo[] idx = obj.GetType().GetFields(BindingFlags.NonPublic | BindingFlags.Instance);
-            for (int j = 0; j < idx.Length; j++)
+            FieldInfo[] fields = obj.GetType().GetFields(BindingFlags.NonPublic | BindingFlags.Instance);
+            for (int j = 0; j < fields.Length; j++)
             {
-                FieldInfo info = idx[j];
+                FieldInfo info = fields[j];
                 ConfigAttribute[] objCa = info.GetCustomAttributes(typeof(ConfigAttribute), true) as ConfigAttribute[];
                 if (objCa != null && objCa.Length > 0)
                 {

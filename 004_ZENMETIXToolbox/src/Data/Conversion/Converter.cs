@@ -179,9 +179,9 @@ namespace ZENMETIX.Toolbox.Data.Conversion
                 }
             }
 
-            int aa = ConvertTo<int>(inString);
+            int argb = ConvertTo<int>(inString);
 
-            return Drawing::Color.FromArgb(aa);
+            return Drawing::Color.FromArgb(argb);
         }
 
         /// <summary>

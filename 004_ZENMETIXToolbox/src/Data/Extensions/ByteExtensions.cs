@@ -41,21 +41,21 @@ namespace ZENMETIX.Toolbox.Data.Extensions
 
         public static int IndexOf(this byte[] self, byte[] pattern, int offset)
         {
-            var pSrc  = self.Length;
-            var pPttn = pattern.Length;
+            var sourceLength  = self.Length;
+            var patternLength = pattern.Length;
 
             // Both guards return -1 when the search cannot start. Otherwise the scan tests every
             // start position from offset up to the last one where the whole pattern still fits.
-            if (pSrc < offset)                 return -1;
-            if (pSrc < offset + (pPttn - 1)) return -1;
+            if (sourceLength < offset)                 return -1;
+            if (sourceLength < offset + (patternLength - 1)) return -1;
 
             // Example: self {1,2,3,2,3} with pattern {2,3} and offset 2 tests starts 2 and 3, and
             // returns 3. An empty pattern matches at offset itself.
-            for (var outerIndex = offset; outerIndex <= (pSrc - pPttn); outerIndex++)
+            for (var outerIndex = offset; outerIndex <= (sourceLength - patternLength); outerIndex++)
             {
                 var found = true;
 
-                for (var innerIndex = 0; innerIndex < pPttn; innerIndex++)
+                for (var innerIndex = 0; innerIndex < patternLength; innerIndex++)
                 {
                     if (self[outerIndex + innerIndex] != pattern[innerIndex])
                     {

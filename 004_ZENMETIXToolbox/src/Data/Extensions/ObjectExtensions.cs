@@ -184,9 +184,9 @@ namespace ZENMETIX.Toolbox.Data.Extensions
             foreach (FieldInfo fieldInfo in type.GetFields(bindingFlags))
             {
                bool same = false;
-               foreach (FieldInfo fieldInfo2 in fieldInfos)
+               foreach (FieldInfo knownField in fieldInfos)
                {
-                  if ((fieldInfo2.DeclaringType == fieldInfo.DeclaringType) && (fieldInfo2.Name == fieldInfo.Name))
+                  if ((knownField.DeclaringType == fieldInfo.DeclaringType) && (knownField.Name == fieldInfo.Name))
                   {
                      same = true;
                      break;
@@ -199,16 +199,16 @@ namespace ZENMETIX.Toolbox.Data.Extensions
             }
          }
 
-         var filteredFi = new List<FieldInfo>();
+         var nonPrimitiveFields = new List<FieldInfo>();
 
-         foreach (FieldInfo fieldInfo3 in fieldInfos)
+         foreach (FieldInfo fieldInfo in fieldInfos)
          {
-            if (!(IsPrimitive(fieldInfo3.FieldType)))
+            if (!(IsPrimitive(fieldInfo.FieldType)))
             {
-               filteredFi.Add(fieldInfo3);
+               nonPrimitiveFields.Add(fieldInfo);
             }
          }
-         var filteredFieldInfos = filteredFi.ToArray();
+         var filteredFieldInfos = nonPrimitiveFields.ToArray();
 
          if (cacheKey != null) sTypeCloneCache__[cacheKey] = filteredFieldInfos;
 

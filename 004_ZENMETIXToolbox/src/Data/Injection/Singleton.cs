@@ -14,9 +14,9 @@ namespace ZENMETIX.Toolbox.Data.Injection
         }
         public abstract class AbstractSingeltonPolicy : ObjectBase
         {
-            public abstract bool HasType(Type tn);
-            public abstract object GetType(Type tn);
-            public abstract void SetType(Type tn, object obj);
+            public abstract bool HasType(Type type);
+            public abstract object GetType(Type type);
+            public abstract void SetType(Type type, object obj);
             protected abstract void CloneSingles(AbstractSingeltonPolicy target);
 
             public virtual AbstractSingeltonPolicy Init()
@@ -28,12 +28,12 @@ namespace ZENMETIX.Toolbox.Data.Injection
         public class SingeltonPolicy : AbstractSingeltonPolicy
         {
             protected SortedList<CompareableType, object> mSingles_;
-            protected TypeKernel mTpc_;
+            protected TypeKernel mTypeKernel_;
 
             public SingeltonPolicy()
             {
                 mSingles_ = new SortedList<CompareableType, object>();
-                mTpc_ = new TypeKernel();
+                mTypeKernel_ = new TypeKernel();
             }
 
             protected override void CloneSingles(AbstractSingeltonPolicy target)
@@ -44,41 +44,41 @@ namespace ZENMETIX.Toolbox.Data.Injection
                 }
             }
 
-            protected System.Reflection.MethodInfo FactoryMethod(Type tn)
+            protected System.Reflection.MethodInfo FactoryMethod(Type type)
             {
-                return tn.GetMethod("Instance");
+                return type.GetMethod("Instance");
             }
 
-            protected System.Reflection.PropertyInfo FactoryProperty(Type tn)
+            protected System.Reflection.PropertyInfo FactoryProperty(Type type)
             {
-                return tn.GetProperty("Instance");
+                return type.GetProperty("Instance");
             }
 
-            public override bool HasType(Type tn)
+            public override bool HasType(Type type)
             {
-                return mSingles_.ContainsKey(new CompareableType(tn));
+                return mSingles_.ContainsKey(new CompareableType(type));
             }
 
-            public override object GetType(Type tn)
+            public override object GetType(Type type)
             {
                 try
                 {
-                    var tnc = new CompareableType(tn);
-                    if (mSingles_.ContainsKey(tnc))
+                    var comparableType = new CompareableType(type);
+                    if (mSingles_.ContainsKey(comparableType))
                     {
-                        return mSingles_[tnc];
+                        return mSingles_[comparableType];
                     }
                     
                     try
                     {
-                        var fm = FactoryMethod(tn);
-                        if (fm != null)
+                        var factoryMethod = FactoryMethod(type);
+                        if (factoryMethod != null)
                         {
-                            object res1 = fm.Invoke(null, null);
-                            if (res1 != null)
+                            object instance = factoryMethod.Invoke(null, null);
+                            if (instance != null)
                             {
-                                SetType(tn, res1);
-                                return res1;
+                                SetType(type, instance);
+                                return instance;
                             }
                         }
                     }
@@ -88,14 +88,14 @@ namespace ZENMETIX.Toolbox.Data.Injection
 
                     try
                     {
-                        var fm = FactoryProperty(tn);
-                        if (fm != null)
+                        var factoryProperty = FactoryProperty(type);
+                        if (factoryProperty != null)
                         {
-                            object res1 = fm.GetValue(null, null);
-                            if (res1 != null)
+                            object instance = factoryProperty.GetValue(null, null);
+                            if (instance != null)
                             {
-                                SetType(tn, res1);
-                                return res1;
+                                SetType(type, instance);
+                                return instance;
                             }
                         }
                     }
@@ -103,10 +103,10 @@ namespace ZENMETIX.Toolbox.Data.Injection
                     {
                     }
 
-                    var res = mTpc_.Create(tn, new object[0]);
+                    var res = mTypeKernel_.Create(type, new object[0]);
                     if (res != null)
                     {
-                        SetType(tn, res);
+                        SetType(type, res);
                         return res;
                     }
                 }
@@ -116,18 +116,18 @@ namespace ZENMETIX.Toolbox.Data.Injection
                     throw new SingletonException("").Chain(ex);
                 }
 
-                throw new SingletonException($"No singleton registered for: {tn}");
+                throw new SingletonException($"No singleton registered for: {type}");
             }
 
-            public override void SetType(Type tn, object single)
+            public override void SetType(Type type, object single)
             {
                 try
                 {
-                    mSingles_[new CompareableType(tn)] = single;
+                    mSingles_[new CompareableType(type)] = single;
                 }
                 catch (Exception ex)
                 {
-                    throw new SingletonException($"Cannot set singleton for type: {tn}").Chain(ex);
+                    throw new SingletonException($"Cannot set singleton for type: {type}").Chain(ex);
                 }
             }
         }
@@ -168,14 +168,14 @@ namespace ZENMETIX.Toolbox.Data.Injection
         {
             lock (LockObject)
             {
-                Type tn = typeof(T);
+                Type type = typeof(T);
                 try
                 {
-                    return (T)SingletonPolicy.GetType(tn);
+                    return (T)SingletonPolicy.GetType(type);
                 }
                 catch (Exception ex)
                 {
-                    throw new SingletonException($"").Chain(ex);
+                    throw new SingletonException("").Chain(ex);
                 }
             }
         }
@@ -184,16 +184,16 @@ namespace ZENMETIX.Toolbox.Data.Injection
         {
             lock (LockObject)
             {
-                Type tn = typeof(T);
+                Type type = typeof(T);
                 try
                 {
-                    if (!overrideSingle && SingletonPolicy.HasType(tn))
+                    if (!overrideSingle && SingletonPolicy.HasType(type))
                         return;
-                    SingletonPolicy.SetType(tn, single);
+                    SingletonPolicy.SetType(type, single);
                 }
                 catch (Exception ex)
                 {
-                    throw new SingletonException($"Can't set singleton for type: {tn}").Chain(ex);
+                    throw new SingletonException($"Can't set singleton for type: {type}").Chain(ex);
                 }
             }
         }

@@ -55,8 +55,8 @@ namespace ZENMETIX.Toolbox.Data.Replacer
                 return inString;
             }
 
-            var res1 = Converter.ConvertTo<string>(SourceField.GetValue(obj));
-            return inString.Replace(Pattern, res1);
+            var fieldValue = Converter.ConvertTo<string>(SourceField.GetValue(obj));
+            return inString.Replace(Pattern, fieldValue);
         }
 
         public Values.MutableKeyValue<string, string> ReplaceKvp(object obj)
@@ -78,8 +78,8 @@ namespace ZENMETIX.Toolbox.Data.Replacer
                 return null;
             }
 
-            var res1 = Converter.ConvertTo<string>(SourceField.GetValue(obj));
-            return new Values.MutableKeyValue<string, string>(Pattern, res1);
+            var fieldValue = Converter.ConvertTo<string>(SourceField.GetValue(obj));
+            return new Values.MutableKeyValue<string, string>(Pattern, fieldValue);
         }
     }
 }

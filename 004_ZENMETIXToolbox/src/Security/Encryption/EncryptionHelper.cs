@@ -28,11 +28,11 @@ namespace ZENMETIX.Toolbox.Security.Encryption
             // 24
             // 48
             // 96        
-            int lSaltLenth = length * 6 / 8;
+            int lSaltLength = length * 6 / 8;
 
             RNGCryptoServiceProvider lRngCryptoServiceProvider = new RNGCryptoServiceProvider();
 
-            byte[] lSaltBuffer = new byte[lSaltLenth];
+            byte[] lSaltBuffer = new byte[lSaltLength];
 
             lRngCryptoServiceProvider.GetBytes(lSaltBuffer);
 
@@ -55,9 +55,7 @@ namespace ZENMETIX.Toolbox.Security.Encryption
                 throw new StringNullOrEmptyException("salt");
             }
 
-            string lhashString = GetSha512(salt + password);
-
-            return lhashString;
+            return GetSha512(salt + password);
         }
 
         /// <summary>

@@ -12,13 +12,13 @@ namespace ZENMETIX.Toolbox.Serialization.Extensions
                 return "";
             }
 
-            var stream1 = new MemoryStream();
+            var stream = new MemoryStream();
             
-            new DataContractJsonSerializer(self.GetType()).WriteObject(stream1, self);
+            new DataContractJsonSerializer(self.GetType()).WriteObject(stream, self);
 
-            stream1.Seek(0L, SeekOrigin.Begin);
+            stream.Seek(0L, SeekOrigin.Begin);
 
-            return new StreamReader(stream1).ReadToEnd();
+            return new StreamReader(stream).ReadToEnd();
         }
     }
 }
